@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// The signs line up with DisableCondition: negative means reverse, positive means forward.
+	/// </summary>
+	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1, }
+	public enum EnableCondition { DoNothing = 0, EnableThenPlay, }
+	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1, }
+}

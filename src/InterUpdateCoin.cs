@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback for coin changes.
+/// </summary>
+public delegate void InterUpdateCoin();

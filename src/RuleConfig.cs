@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using MyJson;
+
+/// <summary>
+/// Task rule table: a single "list" key of RuleItem rows.
+/// </summary>
+public class RuleConfig:VoBase {
+	public List<RuleItem> list;
+	public RuleConfig ():base(){
+	}
+	public override IJsonNode Serialized(){
+		JsonNode_Object json = new JsonNode_Object();
+		if(list != null)
+		{
+			JsonNode_Array __list = new JsonNode_Array();
+			foreach(RuleItem item__list in list)
+			{
+				__list.Add(item__list == null ? jsonNull() : item__list.Serialized());
+			}
+			json["list"] = __list;
+		}else{
+			// A null list is saved as JSON null, not an empty array.
+			json["list"] = jsonNull();
+		}
+		return json;
+	}
+
+	public override void Unserialized(IJsonNode json){
+		JsonNode_Object jsonObj = json as JsonNode_Object;
+		//[ARRAY]list
+		if(jsonObj.ContainsKey("list") && !jsonObj["list"].IsNull()){
+			JsonNode_Array tempArr;
+			tempArr = (jsonObj["list"] as JsonNode_Array);
+			list = new List<RuleItem>();
+			foreach(IJsonNode item in tempArr){
+				// Null entries are skipped, so the loaded list can be shorter than the saved
+				// array.
+				if(!item.IsNull()){
+					RuleItem tempValue = new RuleItem();
+					tempValue.Unserialized(item as JsonNode_Object); 
+					list.Add(tempValue);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using MyJson;
+
+/// <summary>
+/// Travel destination table: a single "list" key of TravelConfigItem rows.
+/// </summary>
+public class TravelConfig:VoBase {
+	public List<TravelConfigItem> list;
+	public TravelConfig ():base(){
+	}
+	public override IJsonNode Serialized(){
+		JsonNode_Object json = new JsonNode_Object();
+		if(list != null)
+		{
+			JsonNode_Array __list = new JsonNode_Array();
+			foreach(TravelConfigItem item__list in list)
+			{
+				__list.Add(item__list == null ? jsonNull() : item__list.Serialized());
+			}
+			json["list"] = __list;
+		}else{
+			// A null list is saved as JSON null.
+			json["list"] = jsonNull();
+		}
+		return json;
+	}
+
+	public override void Unserialized(IJsonNode json){
+		JsonNode_Object jsonObj = json as JsonNode_Object;
+		//[ARRAY]list
+		if(jsonObj.ContainsKey("list") && !jsonObj["list"].IsNull()){
+			JsonNode_Array tempArr;
+			tempArr = (jsonObj["list"] as JsonNode_Array);
+			list = new List<TravelConfigItem>();
+			foreach(IJsonNode item in tempArr){
+				// Null entries are dropped on load, so indices after them shift down.
+				if(!item.IsNull()){
+					TravelConfigItem tempValue = new TravelConfigItem();
+					tempValue.Unserialized(item as JsonNode_Object); 
+					list.Add(tempValue);
+				}
+			}
+		}
+	}
+}
