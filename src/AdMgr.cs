@@ -1,7 +1,21 @@
 using UnityEngine;
 using System;
+/// <summary>
+/// Ad slots of the reward videos.
+/// </summary>
+public static class AdShowScene
+{
+	public const int speedup = 7;
+}
 public class AdMgr : MonoBehaviour
 {
+	/// <summary>
+	/// Interstitial slots.
+	/// </summary>
+	public static class ADSSHOWTYPE
+	{
+		public const int LEVELPREVIEW = 6;
+	}
 	private event System.Action<bool> AdPlayresult;
 	[HideInInspector]
 	private static AdMgr _instance = null;

@@ -49,6 +49,12 @@ public class GA_Ctrl  {
 	public static void GA_EVENT(string location ,string Type){
 		Connect.PostEvent (location,Type,"Click");
 	}
+	/// <summary>
+	/// With no value, "Click" is posted as the third field; otherwise the first two values are.
+	/// </summary>
+	public static void GA_EVENT(string location, params object[] values){
+		Connect.PostEvent (location, values.Length > 0 ? values[0].ToString() : string.Empty, values.Length > 1 ? values[1].ToString() : "Click");
+	}
 	public static void GA_EVENT(string location,int Type)
 	{
 		Connect.PostEvent (location,Type.ToString(),"Click");

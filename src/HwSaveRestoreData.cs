@@ -1,12 +1,16 @@
 using UnityEngine;
 
 public class HwSaveRestoreData {
+	/// <summary>
+	/// Adds value to the land's total in the cloud save.
+	/// </summary>
 	public static void saveData(int index ,int value){
+		CloudSave.Store(index, restoreData(index) + value);
 	}
 	/// <summary>
-	/// Ignores the index and always returns 1; saveData stores nothing.
+	/// The land's total from the cloud save, 1 when nothing was stored.
 	/// </summary>
 	public static int restoreData(int index){
-		return 1;
+		return CloudSave.Load(index, 1);
 	}
 }

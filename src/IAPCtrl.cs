@@ -3,7 +3,7 @@ using UnityEngine;
 public class IAPCtrl {
 	public static event System.Action<bool> TestTrue;
 	/// <summary>
-	/// Never invokes iapResult, so callers waiting on a purchase result get none.
+	/// Hands the purchase on to the store's billing, which answers iapResult.
 	/// </summary>
 	public static void BuyProduct(string productId, System.Action<bool> iapResult)
 	{
@@ -13,6 +13,7 @@ public class IAPCtrl {
 		} else if (productId == string.Empty) {
 			 path = string.Empty;
 		}
+		Billing.Purchase(productId, iapResult);
 	}
 
 }

@@ -152,7 +152,7 @@ public class UiCash : ItemBase
                     }
                     else
                     {
-                        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe);
+                        UiAdvancedTip.Self.SetShow(ConfigManager.ClinetLanguageConfig[1].describe, "Ok", "Ok", null, null, true, string.Empty);
                                     GA_Ctrl.GA_EVENT("playmv", false);
                         GA_Ctrl.GA_EVENT("playmvroot", 2, false);
 					}

@@ -273,7 +273,7 @@ public class UiGuide : ItemBase
         Root[2].SetActive(false);
         cansetauto = true;
         // Building 1 is set to automatic before earnings are recalculated with -1 and then 1.
-        ConfigManager.UpdateBuildAuto(1, true);
+        ConfigManager.UpdateBuildAuto(1, true, 0);
         GameManager.Self.UpdateEarns(-1);
         GameManager.Self.UpdateEarns(1);
         UiFollowPanel.Self.SetItenManager(1);

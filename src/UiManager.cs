@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using BigInteger;
 using DG.Tweening;
 /// <summary>
 /// Popup listing managers that can be hired for the current land. Up to ten grid rows are filled

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BigInteger;
 using DG.Tweening;
 using DG.Tweening.Core;
 using System.Collections.Generic;

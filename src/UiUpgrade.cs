@@ -74,7 +74,7 @@ public class UiUpgrade : ItemBase
 					return;
 				}
 				UiRolePanel.Self.CurUpGradeIndex--;
-				ConfigManager.UpdateCurLandBuildCoin(new BigInt(Curconfig.coinnumber), isadd: false);
+				ConfigManager.UpdateCurLandBuildCoin(new BigInt(Curconfig.coinnumber), addoruse: false);
 				// Additiontype 9 adds costnumber to the land's UnlockingPrice, 5 adds it to
 				// Angelmod, and 3 adds it to the UnlockingPrice of the first building whose
 				// BuildId matches. Any other type only takes the payment and records the id.
@@ -131,7 +131,7 @@ public class UiUpgrade : ItemBase
 					return;
 				}
 				UiRolePanel.Self.CurAngelIndex--;
-				ConfigManager.UpdateAngle(new BigInt(Curconfig.coinnumber), isadd: false);
+				ConfigManager.UpdateAngle(new BigInt(Curconfig.coinnumber), addoruse: false);
 				if (Curconfig.additiontype == 9)
 				{
 					ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice + Curconfig.costnumber;
@@ -349,7 +349,7 @@ public class UiUpgrade : ItemBase
 				if (curLandBuildCoin >= num)
 				{
 					UiRolePanel.Self.CurUpGradeIndex--;
-					ConfigManager.UpdateCurLandBuildCoin(new BigInt(CurIndexlist[i].coinnumber), isadd: false);
+					ConfigManager.UpdateCurLandBuildCoin(new BigInt(CurIndexlist[i].coinnumber), addoruse: false);
 					if (CurIndexlist[i].additiontype == 9)
 					{
 						ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice + CurIndexlist[i].costnumber;
@@ -396,7 +396,7 @@ public class UiUpgrade : ItemBase
 				if (curLandAngle >= num2)
 				{
 					UiRolePanel.Self.CurAngelIndex--;
-					ConfigManager.UpdateAngle(new BigInt(CurIndexlist[i].coinnumber), isadd: false);
+					ConfigManager.UpdateAngle(new BigInt(CurIndexlist[i].coinnumber), addoruse: false);
 					if (CurIndexlist[i].additiontype == 9)
 					{
 						ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice + CurIndexlist[i].costnumber;
