@@ -271,6 +271,9 @@ public class BigInt
     public static BigInt operator *(BigInt bigInt1,BigInt bigInt2)
     {
         BigInt result=new BigInt();
+        // Works on copies, so the operands keep their values.
+        bigInt1=new BigInt(bigInt1.parget,bigInt1.unit);
+        bigInt2=new BigInt(bigInt2.parget,bigInt2.unit);
         if(bigInt1.ToString().Length>4)
         {
             int temp=0;
@@ -319,6 +322,7 @@ public class BigInt
     {
         BigInt result=new BigInt();
         BigInt bigInt1=new BigInt(int1,0);
+        bigInt2=new BigInt(bigInt2.parget,bigInt2.unit);
         if(bigInt1.ToString().Length>4)
         {
             int temp=0;
@@ -363,6 +367,7 @@ public class BigInt
     {
         BigInt result=new BigInt();
         BigInt bigInt2=new BigInt(int2,0);
+        bigInt1=new BigInt(bigInt1.parget,bigInt1.unit);
         if(bigInt1.ToString().Length>4)
         {
             int temp=0;
@@ -401,8 +406,8 @@ public class BigInt
     }
 
     /// <summary>
-    /// Divides the mantissas with integer division and takes the unit difference as the exponent. A
-    /// zero on either side yields 0.
+    /// Shifts the dividend's mantissa by the unit difference, then divides with integer division.
+    /// A zero on either side, or a smaller unit on the dividend, yields 0.
     /// </summary>
     public static BigInt operator /(BigInt bigInt1,BigInt bigInt2)
     {
@@ -413,15 +418,36 @@ public class BigInt
         }
         else if(bigInt1.unit==bigInt2.unit)
         {
-            result=new BigInt(bigInt1.parget/bigInt2.parget,0);
+            result=Divide(bigInt1.parget,bigInt2.parget,0);
             return result;
         }
         else if(bigInt1.unit>bigInt2.unit)
         {
-            result=new BigInt(bigInt1.parget/bigInt2.parget,bigInt1.unit-bigInt2.unit);
+            result=Divide(bigInt1.parget,bigInt2.parget,bigInt1.unit-bigInt2.unit);
             return result;
         }
         return result;
+    }
+
+    /// <summary>
+    /// The quotient of parget1 * 10^shift by parget2: the shift is moved into the dividend, as far as
+    /// a long holds it, before the division, and the quotient is cut back to eight digits.
+    /// </summary>
+    private static BigInt Divide(int parget1,int parget2,int shift)
+    {
+        long dividend=parget1;
+        while(shift>0 && dividend<100000000000L)
+        {
+            dividend=dividend*10;
+            shift--;
+        }
+        long quotient=dividend/parget2;
+        while(quotient>99999999)
+        {
+            quotient=quotient/10;
+            shift++;
+        }
+        return new BigInt((int)quotient,shift);
     }
 
     /// <summary>
@@ -438,12 +464,12 @@ public class BigInt
         BigInt bigInt2=new BigInt(int2,0);
         if(bigInt1.unit==bigInt2.unit)
         {
-            result=new BigInt(bigInt1.parget/bigInt2.parget,0);
+            result=Divide(bigInt1.parget,bigInt2.parget,0);
             return result;
         }
         else if(bigInt1.unit>bigInt2.unit)
         {
-            result=new BigInt(bigInt1.parget/bigInt2.parget,bigInt1.unit-bigInt2.unit);
+            result=Divide(bigInt1.parget,bigInt2.parget,bigInt1.unit-bigInt2.unit);
             return result;
         }
         return result;

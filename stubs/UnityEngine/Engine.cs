@@ -92,8 +92,11 @@ namespace UnityEngine
         }
 
         /// <summary>Quits as the app does: OnApplicationQuit, then every object is destroyed (OnDisable, OnDestroy).</summary>
+        public static bool HasQuit { get; private set; }
+
         public static void Quit()
         {
+            HasQuit = true;
             Send("OnApplicationQuit");
             Guard(GameObject.ClearScene);
             behaviours.Clear();
@@ -106,6 +109,7 @@ namespace UnityEngine
             GameObject.ClearScene();
             behaviours.Clear();
             Errors.Clear();
+            HasQuit = false;
             frameCount = 0;
             Time.time = 0;
             Input.mousePosition = Vector3.zero;
