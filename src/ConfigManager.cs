@@ -409,15 +409,13 @@ public static class ConfigManager
             {
                 BigInt earnsBaseMod = new BigInt(ConfigManager.BuildCostConfig[CurLandConfig.list[i].BuildId].profits) * CurLandConfig.list[i].Lv * CurLandConfig.list[i].UnlockingPrice * CurLandConfig.list[i].GoldMod / 10;
                 BigInt Angelcoin = new BigInt(curLand.AngelcoinNub);
-                profit += ((Angelcoin * curLand.Angelmod + 100) * earnsBaseMod) / 100;
                 // Integer ratio of the table cd to the building's current Cd. For example, table
                 // 300 and Cd 100 gives 3. A Cd of 0 throws DivideByZeroException. A Cd larger than
                 // the table cd gives 0.
                 int cdMax = ConfigManager.BuildCostConfig[CurLandConfig.list[i].BuildId].cd / CurLandConfig.list[i].Cd;
                
-                // This multiplies the running total, not just this building's share. Buildings
-                // added earlier are scaled again by every later auto-pick building's ratio.
-                profit *= cdMax;
+                // Only this building's share is scaled by its ratio.
+                profit += ((Angelcoin * curLand.Angelmod + 100) * earnsBaseMod) / 100 * cdMax;
             }
         }
 
@@ -539,9 +537,8 @@ public static class ConfigManager
         }
         if (timeOff > 0)
         {
-            // Passing true also advances every buff's HaveRunTime inside GetOfflineEarningsMath.
-            // The loop further down advances them again.
-            offline = ConfigManager.GetOfflineEarningsMath(timeOff, true);
+            // The buffs are advanced once, by the loop further down.
+            offline = ConfigManager.GetOfflineEarningsMath(timeOff, false);
             if (offline > new BigInt(0))
             {
                 UiOffline.Self.SetShow(offline / 2, timeOff);
@@ -565,9 +562,9 @@ public static class ConfigManager
         }
         bool bufIsExit = false;
 
-        // The loop stops at i > 0, so the buff at index 0 is not advanced here. HaveRunTime counts
-        // in hundredths of a second, so 10 seconds add 1000.
-        for (int i = CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist.Count - 1; i > 0; i--)
+        // Every buff is advanced by the raw time away. HaveRunTime counts in hundredths of a
+        // second, so 10 seconds add 1000.
+        for (int i = CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist.Count - 1; i >= 0; i--)
         {
             if (CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 99)
             {
@@ -627,9 +624,9 @@ public static class ConfigManager
     }
 
     /// <summary>
-    /// Offline pay for costtime seconds. For each type 3 buff, sb is its remaining time, never
-    /// below 0. For example, costtime 1000 and sb 400 give 400 * profit * BufUpClinet + 600 *
-    /// profit. sb is in HaveRunTime units while costtime is in seconds.
+    /// Offline pay for costtime seconds. profit already holds the type 3 boost, and for each type 3
+    /// buff, sb is its remaining time in seconds, never below 0. For example, costtime 1000 and sb
+    /// 400 give 400 * profit + 600 * profit / BufUpClinet.
     /// </summary>
     public static BigInt GetOfflineEarningsMath(int costtime, bool cancosttime = false)
     {
@@ -643,7 +640,7 @@ public static class ConfigManager
             if (CurLandConfig.land.Buflist[i].type == 3)
             {
                 ishave = true;
-                int sb = CurLandConfig.land.Buflist[i].TotalTime - CurLandConfig.land.Buflist[i].HaveRunTime;
+                int sb = (CurLandConfig.land.Buflist[i].TotalTime - CurLandConfig.land.Buflist[i].HaveRunTime) / 100;
                 if (sb < 0)
                 {
                     sb = 0;
@@ -653,12 +650,12 @@ public static class ConfigManager
                 {
                     // With several type 3 buffs, each adds its own full boosted and unboosted
                     // share, so the total grows with the number of buffs.
-                    offline += sb * profit * CurLandConfig.land.Buflist[i].BufUpClinet;
-                    offline += (costtime - sb) * profit;
+                    offline += sb * profit;
+                    offline += (costtime - sb) * profit / CurLandConfig.land.Buflist[i].BufUpClinet;
                 }
                 else
                 {
-                    offline += costtime * profit * CurLandConfig.land.Buflist[i].BufUpClinet;
+                    offline += costtime * profit;
                 }
 
 

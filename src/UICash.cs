@@ -283,8 +283,6 @@ public class UiCash : ItemBase
 
 
 
-        // This label text is overwritten below with a 30-second amount, so the shown figure
-        // differs from the three-hour payout.
         BigInt Money = ConfigManager.GetOfflineEarningsMath(3600*3,false);
         LbMoney.text = Money.GetUnitText();
 
@@ -293,8 +291,6 @@ public class UiCash : ItemBase
         {
             CashIndex = PlayerPrefs.GetInt("CashIndex");
         }
-
-        LbMoney.text = ConfigManager.GetOfflineEarningsMath(30, false).GetUnitText();
 
         // The button text and price follow the same steps as ClickBuy; every value of 2 or more
         // shows the ten-diamond price.

@@ -236,36 +236,11 @@ public class UiActiveRule : ItemBase
         {
             PlayerPrefs.DeleteKey("ManagerPar_" + 4);
         }
-        if (ConfigManager.CurUseConfig.CurLandIndex == 1)
+        // Island 4's bonus counters are rewound, whichever island is current: ids 41 to 50 with
+        // values 8000 to 9800, that is (i-1)*200, under the Landid_4 key.
+        for (int i = 41; i < 51; i++)
         {
-            for (int i = 1; i < 11; i++)
-            {
-                // Island 1 uses effect ids 1 to 10 with values 0, 200 … 1800, that is (i-1)*200.
-                PlayerPrefs.SetInt("Build_Effect_" + i + "Landid_" + 1, (i - 1) * 200);
-            }
-        }
-        else if (ConfigManager.CurUseConfig.CurLandIndex == 2)
-        {
-            for (int i = 11; i < 21; i++)
-            {
-                PlayerPrefs.SetInt("Build_Effect_" + i + "Landid_" + 2, (i - 1) * 200);
-            }
-        }
-        else if (ConfigManager.CurUseConfig.CurLandIndex == 3)
-        {
-            for (int i = 21; i < 31; i++)
-            {
-                PlayerPrefs.SetInt("Build_Effect_" + i + "Landid_" + 3, (i - 1) * 200);
-            }
-        }
-        else if (ConfigManager.CurUseConfig.CurLandIndex == 4)
-        {
-            // For island 4 the ids are 41 to 50, giving values 8000 to 9800, stored under the
-            // Landid_3 key.
-            for (int i = 41; i < 51; i++)
-            {
-                PlayerPrefs.SetInt("Build_Effect_" + i + "Landid_" + 3, (i - 1) * 200);
-            }
+            PlayerPrefs.SetInt("Build_Effect_" + i + "Landid_" + 4, (i - 1) * 200);
         }
         // The reward buff goes to whichever island is current at the time of selling, before any
         // switch happens below.
@@ -274,7 +249,19 @@ public class UiActiveRule : ItemBase
         // data is dropped. InitConfig and AddOrChangeLand run before the Remove calls.
         if (ConfigManager.CurUseConfig.CurLandIndex != 1)
         {
-            DBuildManagerFour.Self.Hide();
+            // The island on screen is hidden before island 1 is shown.
+            if (ConfigManager.CurUseConfig.CurLandIndex == 2)
+            {
+                DBuildManagerTwo.Self.Hide();
+            }
+            else if (ConfigManager.CurUseConfig.CurLandIndex == 3)
+            {
+                DBuildManagerThree.Self.Hide();
+            }
+            else
+            {
+                DBuildManagerFour.Self.Hide();
+            }
             DBuildManagerOne.Self.SetShow();
             ConfigManager.InitConfig(1);
             ConfigManager.AddOrChangeLand(1);

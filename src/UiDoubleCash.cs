@@ -554,6 +554,7 @@ public class UiDoubleCash : ItemBase
 
                                 ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
                                              .Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, num, 2880000));
+                                GameManager.Self.UpdateAllBuildEarn();
                                 GA_Ctrl.GA_EVENT("UiDoubleCash", "Root0", "Button_green");
                             }
                         }

@@ -358,7 +358,7 @@ public class UiFollowPanel : ItemBase
             }
             for (int i = 0; i < AniList.Count; i++)
             {
-                AniList[i].SetBuildIconSp(2);
+                AniList[i].SetBuildIconSp(3);
             }
             Resources.Load<Material>("Par/UpGradePar/Materials/paper_roll").SetTexture("_MainTex", Resources.Load<Texture2D>("Par/UpGradePar/money_icon3"));
         }
@@ -689,7 +689,7 @@ public class UiFollowPanel : ItemBase
             if (BuildIndex == 9)
             {
                 UiRolePanel.Self.Bt_Reincarnation.SetActive(true);
-                UiRolePanel.Self.Bt_NotReincarnation.SetActive(true);
+                UiRolePanel.Self.Bt_NotReincarnation.SetActive(false);
                 ConfigManager.UpdateAngle(new BigInt(50000), true);
                 UiGuide.Self.SetAngelGuide();
             }
@@ -1284,6 +1284,8 @@ public class UiFollowPanel : ItemBase
             }
         }
 
+        static Coroutine holdLoop;
+
         private void ClickUpGradePress(GameObject go, bool isPressed)
         {
             // The land-4 block only applies when the stored "hasselldimland" flag is 1. It shows
@@ -1301,10 +1303,10 @@ public class UiFollowPanel : ItemBase
                     }
                 }
                 isplaying = true;
-                // This stops every coroutine on ToolManager, including a hold loop started from
-                // another building's button. Only one hold-to-upgrade loop runs at a time.
-                ToolManager.Self.StopAllCoroutines();
-                ToolManager.Self.StartCoroutine(ClcikUpGrade(go));
+                // This stops the hold loop started from any building's button, and no other
+                // coroutine on ToolManager. Only one hold-to-upgrade loop runs at a time.
+                ToolManager.Self.StopCoroutine(holdLoop);
+                holdLoop = ToolManager.Self.StartCoroutine(ClcikUpGrade(go));
             }
             else
             {

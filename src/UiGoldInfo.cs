@@ -247,8 +247,9 @@ public class UiGoldInfo : ItemBase
         }
         void ClickNotBuy(GameObject go)
         {
-            UiGold.Self.SetShow();
+            // Hidden first, so the gold panel's Show keeps dragging off.
             UiGoldInfo.Self.Hide();
+            UiGold.Self.SetShow();
         }
         /// <summary>
         /// Buying applies the boost through UiFollowPanel and marks this row bought, then refreshes

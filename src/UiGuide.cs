@@ -874,14 +874,13 @@ public class UiGuide : ItemBase
 
     private IEnumerator WaitUiBig()
     {
-        // Waits half a second before reading Bt_Go's position, so the finger uses the panel's
-        // settled layout.
+        // Waits half a second before reading the position of row 0's Bt_Buy, the button raised in
+        // step 2, so the finger uses the panel's settled layout.
         yield return new WaitForSeconds(0.5f);
         anifather2.gameObject.SetActive(true);
         SpFinger2.gameObject.SetActive(true);
-        Debug.Log(UiGold.Self.Bt_Go.gameObject.activeSelf);
-        anifather2.position = new Vector3(UiGold.Self.Bt_Go.transform.position.x - 0.3f,
-            UiGold.Self.Bt_Go.transform.position.y, UiGold.Self.Bt_Go.transform.position.z);
+        Transform target = UiGoldInfo.Self.ListGoldInfo[0].Bt_Buy.transform;
+        anifather2.position = new Vector3(target.position.x - 0.3f, target.position.y, target.position.z);
     }
 
     public void SetNewLandGuide()

@@ -180,6 +180,7 @@ public class UiRule : ItemBase
                 PlayerPrefs.SetInt("smallrulekey" + CurItem.id, 0);
                 
                 BigInt earnings = ConfigManager.GetOfflineEarningsMath(CurItem.number,false);
+                ConfigManager.UpdateCurLandBuildCoin(earnings, true);
                 UiCoinParAni.Self.SetShow(go.transform.position, UiRolePanel.Self.moveroot[3].position, earnings, 1);
                 UiRule.Self.getprizecount += 1;
                 UiRule.Self.SetGetPrizeShow();
@@ -579,5 +580,6 @@ public class UiTimeBagPeoPle : ItemBase
         // reset on every call so the slide replays each time.
         AniRoot.localPosition = new Vector3(1383, 0, 0);
         AniRoot.transform.DOLocalMoveX(308, 1);
+        Show();
     }
 }

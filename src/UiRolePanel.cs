@@ -602,7 +602,7 @@ public class UiRolePanel : ItemBase
                 }
                 else if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex == 95)
                 {
-                    findbuf2 = true;
+                    findbuf3 = true;
                 }
             }
             // The TV button pulses only while buff 1 is not active. Four yoyo loops of 0.2s give
@@ -617,7 +617,7 @@ public class UiRolePanel : ItemBase
                 (Advspeedsp1.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.2f).SetLoops(4, LoopType.Yoyo)).SetEase(Ease.OutQuart);
                 yield return new WaitForSeconds(0.8f);
             }
-            if (!findbuf2)
+            if (!findbuf3)
             {
                 (Bt_NewLand.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.2f).SetLoops(4, LoopType.Yoyo)).SetEase(Ease.OutQuart);
                 yield return new WaitForSeconds(0.8f);
@@ -1641,6 +1641,9 @@ public class UiRolePanel : ItemBase
 
     public void ShowBtTurnAni()
     {
+        Bt_Table.SetActive(true);
+        Bt_Table.transform.localPosition = new Vector3(900, Bt_Table.transform.localPosition.y, 0);
+        Bt_Table.transform.DOLocalMoveX(440f, 0.6f);
     }
 
     public void ShowBtCashAni()

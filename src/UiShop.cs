@@ -58,6 +58,7 @@ public class UiShop : ItemBase
         grid.Reposition();
         scrollview = transform.Find("ScrollView").GetComponent<UIScrollView>();
         upitem = new UpPayItem(transform.Find("UpRoot"));
+        GameIe.Self.StartCoroutine(TimeOut());
         UIEventListener.Get(Bt_Close).onClick += ClickHide;
         UIEventListener.Get(Bt_UnDiamond).onClick += ClickDimond;
         UIEventListener.Get(Bt_UnProps).onClick += ClickProp;

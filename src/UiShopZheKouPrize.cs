@@ -60,7 +60,7 @@ public class UiShopZheKouPrize : ItemBase
                 GA_Ctrl.GA_EVENT("UiShop", 7, true);
                 GA_Ctrl.GA_EVENT("UiRolePanel", "TimeBagBuy" + 3, true);
                 UiCoinParAni.Self.SetShow(go.transform.position, UiRolePanel.Self.moveroot[3].position, new BigInt(760), 2);
-                ConfigManager.UpdateDiamond(760);
+                ConfigManager.UpdateDiamond(760, true);
                 // Removes only the first buff with index 97, then stops; with none present the
                 // list is left unchanged.
                 for (int i = 0; i < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Count; i++)
@@ -87,7 +87,8 @@ public class UiShopZheKouPrize : ItemBase
     //设置显示
     public void SetShow(int type)
     {
-
+        curtpye = type;
+        Show();
     }
     //隐藏面板
     public override void Hide()
@@ -110,8 +111,8 @@ public class UiShopZheKouPrize : ItemBase
             {
                 Father.transform.DOScale(new Vector3(.01f, .01f, 0.01f), 0.15f).SetEase(Ease.Linear).OnComplete(() =>
                 {
-                    // curtpye starts at 0 and is never changed in this class, so offline earnings
-                    // run here only if it is set to 1.
+                    // curtpye is the type SetShow was given; offline earnings run here only for type
+                    // 1.
                     if (curtpye == 1)
                     {
                         ConfigManager.OfflineEarnings();

@@ -186,10 +186,12 @@ public class UiTimeBag : ItemBase
         }
     }
     /// <summary>
-    /// Leaves CurType unchanged and does not open the panel.
+    /// Opens the offer of the given type.
     /// </summary>
     public void SetShow(int type)
     {
+        CurType = type;
+        Show();
     }
 
     #endregion

@@ -166,6 +166,7 @@ public class UiUnlocksInfo : ItemBase
 
         public void Set(LvUpEffectItem item, bool isuse)
         {
+            Show();
             curitem = item;
             icon.spriteName = item.icon;
             icon.MakePixelPerfect();

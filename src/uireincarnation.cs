@@ -86,7 +86,7 @@ public class UiReincarnation : ItemBase
         base.Hide();
     }
 
-    public void AniHide()
+    public void AniHide(System.Action afterHide = null)
     {
         // An interstitial is shown only once costbadmvtime exceeds the configured interval, and
         // the counter is then reset to zero.
@@ -104,6 +104,10 @@ public class UiReincarnation : ItemBase
             Father.transform.DOScale(new Vector3(0.01f, 0.01f, 0.01f), 0.15f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 Hide();
+                if (afterHide != null)
+                {
+                    afterHide();
+                }
             });
         });
     }
@@ -156,10 +160,8 @@ public class UiReincarnation : ItemBase
     }
     private void ClickOk(GameObject go)
     {
-        // Opens the detail panel before this one starts closing, so both are visible during the
-        // close animation.
-        UiReincarnationInfo.Self.SetShow();
-        AniHide();
+        // Opens the detail panel once this one has closed, so its Show keeps dragging off.
+        AniHide(UiReincarnationInfo.Self.SetShow);
 
     }
     public void SetShow()
