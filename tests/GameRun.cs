@@ -27,17 +27,43 @@ public class GameRun
         Scene.Start();
     }
 
+    private static Dictionary<FieldInfo, object> initial;
+
     /// <summary>
-    /// A new process would start with every static field as its initializer sets it.
+    /// A new process would start with every static field as its initializer sets it: the values
+    /// are taken once, before the first run, and put back before each run; a collection that
+    /// started empty starts empty again.
     /// </summary>
     private static void ResetStatics()
     {
-        foreach (var type in typeof(GameManager).Assembly.GetTypes())
+        var statics = typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral);
+        if (initial == null)
         {
-            if (type.ContainsGenericParameters) continue;
-            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            initial = new Dictionary<FieldInfo, object>();
+            foreach (var f in statics)
+            {
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(f.DeclaringType.TypeHandle);
+                object v = f.GetValue(null);
+                initial[f] = v is System.Collections.ICollection c && !(v is Array) && c.Count > 0 ? null : v;
+            }
+        }
+        foreach (var entry in initial)
+        {
+            object v = entry.Value;
+            if (v is Array array) v = array.Clone();
+            else if (v is System.Collections.ICollection)
+            {
+                if (entry.Key.IsInitOnly)
+                {
+                    object current = entry.Key.GetValue(null);
+                    current.GetType().GetMethod("Clear").Invoke(current, null);
+                    continue;
+                }
+                v = Activator.CreateInstance(v.GetType());
+            }
+            if (!entry.Key.IsInitOnly) entry.Key.SetValue(null, v);
         }
         EngineLoop.Reset();
     }
