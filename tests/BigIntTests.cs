@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class BigIntTests
@@ -31,6 +32,19 @@ public class BigIntTests
         Assert.True(big >= new BigInt(100000000));
         Assert.True(big == new BigInt(100000000));
         Assert.False(big != new BigInt(100000000));
-        Assert.True(small <= small);
+        Assert.True(small <= new BigInt(99999999));
+    }
+
+    [Fact]
+    public void TextShowsHundredthsWithUnitSuffix()
+    {
+        new GameObject("ToolManager").AddComponent<ToolManager>();
+        ConfigManager.Initsuffconfig();
+        Assert.Equal("0", new BigInt(0).GetUnitText());
+        Assert.Equal("0.05", new BigInt(5).GetUnitText());
+        Assert.Equal("12.34", new BigInt(1234).GetUnitText());
+        Assert.Equal("12.34K", new BigInt(1234567).GetUnitText());
+        Assert.Equal("123.45K", new BigInt(12345678).GetUnitText());
+        Assert.Equal("123.45M", new BigInt("12345678#3").GetUnitText());
     }
 }

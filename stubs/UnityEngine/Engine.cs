@@ -156,7 +156,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Log lines go to standard error; set false to keep them quiet.</summary>
+        /// <summary>Log lines go to standard error when UNITY_LOG=1; errors always do.</summary>
         public static bool Enabled = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
         public static void Log(object message) { if (Enabled) Console.Error.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
