@@ -17,6 +17,8 @@ public class StartTests
         Assert.Equal("0", run.Label(Coin));
         Assert.Equal("12.00", run.Label("UI Root/UiFollowPanel/1/DragRoot/UnLock/LockLb"));
         Assert.Equal("Next", run.Label("UI Root/UiGuide/Anchor/Bt_Next/Label"));
+        var music = GameObject.FindPath("SoundHelper").GetComponent<AudioSource>();
+        Assert.True(music.isPlaying && music.clip.name == "bg" && music.loop);
         Assert.Empty(EngineLoop.Errors);
     }
 
