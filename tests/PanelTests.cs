@@ -115,4 +115,101 @@ public class PanelTests
         run.Do("tap " + Top + "CoinBg/Coin_jia", "wait 1");
         Assert.False(run.Shown("UI Root/UiGuide"));
     }
+
+    // J23
+    [Fact]
+    public void SettingsSwitchSoundMusicAndLanguageRestoreAndExit()
+    {
+        var run = Played(OtherGuidesDone).Do("tap " + Top + "Set", "wait 1",
+            "tap " + Setting + "BtBg0/Bt_On", "tap " + Setting + "BtBg1/Bt_On");
+        Assert.Equal(1, PlayerPrefs.GetInt("SoundSwitch"));
+        Assert.Equal(1, PlayerPrefs.GetInt("MusicSwitch"));
+        Assert.True(run.Shown(Setting + "BtBg0/Bt_Off") && !run.Shown(Setting + "BtBg0/Bt_On"));
+        var sound = GameObject.FindPath("SoundHelper").GetComponentsInChildren<AudioSource>();
+        Assert.True(sound[0].mute && sound[1].mute);
+        PlayerPrefs.Save();
+
+        run = new GameRun(run.PrefsPath).Do("wait 1");
+        sound = GameObject.FindPath("SoundHelper").GetComponentsInChildren<AudioSource>();
+        Assert.True(sound[0].mute && sound[1].mute);
+        run.Do("tap " + Top + "Set", "wait 1", "tap " + Setting + "BtBg1/Bt_Off");
+        Assert.Equal(0, PlayerPrefs.GetInt("MusicSwitch"));
+        Assert.False(sound[0].mute);
+
+        var list = GameObject.FindPath(Setting + "PopupList").GetComponent<UIPopupList>();
+        list.value = Text(180);
+        Assert.Equal(string.Format(Text(181), Text(180)), run.Label(Dialog + "Lb_Tip"));
+        run.Do("tap " + Dialog + "Bt_Close");
+        Assert.Equal(2, PlayerPrefs.GetInt("languagekey"));
+        Assert.Equal("_ft", ConfigManager.languagepath);
+        Assert.Equal("設定", Text(84));
+        Assert.False(run.Shown("UI Root/UiSetting"));
+        run.Do("tap " + Top + "Set", "wait 1");
+        Assert.Equal("設定", run.Label(Setting + "LbHead"));
+        Assert.Equal(Text(180), list.value);
+        list.value = Text(179);
+        run.Do("tap " + Dialog + "Bt_Close");
+        Assert.Equal("_en", ConfigManager.languagepath);
+        Assert.Equal("Settings", Text(84));
+
+        CloudSave.Store(1, 3);
+        run.Do("tap " + Top + "Set", "wait 1", "tap " + Setting + "Bt_Reset", "tap " + Dialog + "Bt_Close");
+        Assert.Equal(3, GameRun.Land.land.UnlockingPrice);
+        Assert.Equal(1, PlayerPrefs.GetInt("usereset"));
+        Assert.Equal(Text(47), run.Label("UI Root/UiTip/0/Label"));
+
+        run.Do("tap " + Top + "Set", "wait 1", "tap " + Setting + "Bt_Exit");
+        Assert.True(EngineLoop.HasQuit);
+        new GameRun(run.PrefsPath).Do("wait 1");
+        Assert.Equal(3, GameRun.Land.land.UnlockingPrice);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    // J21
+    [Fact]
+    public void UnlockListOpensEachBuildingsLevelBonusesReachedAndNot()
+    {
+        var run = Played(OtherGuidesDone);
+        Unlock(run, 2);
+        run.Do("hold UI Root/UiFollowPanel/0/DragRoot/Upgrade/MoveAniRoot/BtUpgradeAble 3", "wait 3");
+        int reached = PlayerPrefs.GetInt("Build_Effect_1Landid_1");
+        Assert.InRange(reached, 1, 7);
+        const string Info = "UI Root/UiUnlocksInfo/ScrollView/Grid/";
+        run.Do("tap " + Buttons + "Bt_Unlock");
+        Assert.Equal(Text(2002), run.Label("UI Root/UiUnlocks/ScrollView/Grid/1/LbName"));
+        Assert.False(GameManager.Self.candrag);
+        run.Do("tap UI Root/UiUnlocks/ScrollView/Grid/0", "wait 1");
+        Assert.Equal("10", run.Label(Info + "0/Sp/Lv1"));
+        Assert.Equal("shop_button_green_small", GameObject.FindPath(Info + (reached - 1) + "/Sp").GetComponent<UISprite>().spriteName);
+        Assert.Equal("unlock_gray_bg", GameObject.FindPath(Info + reached + "/Sp").GetComponent<UISprite>().spriteName);
+        Assert.True(run.Shown(Info + "7") && !run.Shown(Info + "8"));
+        run.Do("tap " + Info + "3/Sp");
+        Assert.Equal(ConfigManager.LvUpEffectClinetConfig[1][4].info, run.Label("UI Root/UiUnlocksInfo/Yellow_bg/Text"));
+        run.Do("tap UI Root/UiUnlocksInfo/Bt_Close", "wait 1", "tap UI Root/UiUnlocks/ScrollView/Grid/1", "wait 1");
+        Assert.Equal("unlock_gray_bg", GameObject.FindPath(Info + "0/Sp").GetComponent<UISprite>().spriteName);
+        Assert.Equal(ConfigManager.LvUpEffectClinetConfig[2][201].unlockinglv.ToString(), run.Label(Info + "0/Sp/Lv1"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    // J22
+    [Fact]
+    public void TurntableButtonShowsOnBuildingFiveAndOpensThePanel()
+    {
+        var run = Played(OtherGuidesDone);
+        Unlock(run, 4);
+        Assert.False(run.Shown(Top + "Bt_table"));
+        Unlock(run, 5);
+        Assert.True(run.Shown(Top + "Bt_table"));
+        run.Do("wait 1");
+        Assert.Equal(440f, GameObject.FindPath(Top + "Bt_table").transform.localPosition.x, 1);
+        run.Do("tap " + Top + "Bt_table");
+        Assert.True(run.Shown("UI Root/UiTurntable"));
+        Assert.False(GameManager.Self.candrag);
+        run.Do("tap UI Root/UiTurntable/Bt_Close");
+        Assert.False(run.Shown("UI Root/UiTurntable"));
+        Assert.True(GameManager.Self.candrag);
+        PlayerPrefs.Save();
+        run = new GameRun(run.PrefsPath).Do("wait 1");
+        Assert.True(run.Shown(Top + "Bt_table"));
+    }
 }
