@@ -72,9 +72,12 @@ public class PanelTests
 
         run = Played(Except("CoinGuide"));
         Unlock(run, 8);
-        run.Do("tap " + Guide + "Root7/Bt_Ok", "tap " + Top + "CoinBg/Coin_jia", "wait 1");
-        var finger = GameObject.FindPath(Guide + "finger2").transform.position;
-        Assert.Equal(GameObject.FindPath("UI Root/UiGoldInfo/ScrollView/Grid/0/Bt_Buy").transform.position.x - 0.3f, finger.x, 3);
+        run.Do("tap " + Guide + "Root7/Bt_Ok", "tap " + Top + "CoinBg/Coin_jia");
+        var rowBuy = GameObject.FindPath("UI Root/UiGoldInfo/ScrollView/Grid/0/Bt_Buy").transform;
+        rowBuy.localPosition = new Vector3(100, 200, 0);
+        run.Do("wait 1");
+        Assert.Equal(rowBuy.position - new Vector3(0.3f, 0, 0), GameObject.FindPath(Guide + "finger2").transform.position);
+        Assert.NotEqual(UiGold.Self.Bt_Go.transform.position, rowBuy.position);
         run.Do("tap UI Root/UiGoldInfo/ScrollView/Grid/0/Bt_Buy", "tap UI Root/UiGoldInfo/Bt_Use", "tap " + Guide + "Root7/Bt_Ok");
         Assert.Equal(5, PlayerPrefs.GetInt("CoinGuide"));
 
@@ -211,5 +214,123 @@ public class PanelTests
         PlayerPrefs.Save();
         run = new GameRun(run.PrefsPath).Do("wait 1");
         Assert.True(run.Shown(Top + "Bt_table"));
+    }
+
+    // J25
+    [Fact]
+    public void DragMovesTheLandViewCoastsAndSpringsBackIntoRange()
+    {
+        var run = Played(OtherGuidesDone);
+        var views = new[] { "DragPosOne", "DragPosTwo", "DragPosThree", "DragPosFour" }.Select(n => GameObject.FindPath(n).transform).ToArray();
+        run.Do("drag -600");
+        float released = views[0].position.y;
+        Assert.True(released > 0);
+        run.Do("wait 1");
+        Assert.True(views[0].position.y > released);
+        Assert.All(views, v => Assert.Equal(views[0].position.y, v.position.y, 4));
+        run.Do("drag -3000", "wait 3");
+        Assert.Equal(9f, views[0].position.y);
+        run.Do("drag 5000", "wait 3");
+        Assert.Equal(0f, views[0].position.y);
+        run.Do("tap " + Top + "Set", "drag -600", "wait 1");
+        Assert.Equal(0f, views[0].position.y);
+    }
+
+    // J28
+    [Fact]
+    public void SceneHelpersTurnRotateFlickerAndSpawnFollowText()
+    {
+        new GameRun();
+        var target = new GameObject("Target").transform;
+        target.position = new Vector3(10, 0, 0);
+        var looker = new GameObject("Looker").AddComponent<LookAtTarget>();
+        looker.target = target;
+        var spinner = new GameObject("Spinner").AddComponent<Rotate>();
+        spinner.axis = new Vector3(0, 0, 1);
+        spinner.rate = 45;
+        var light = new GameObject("Lamp");
+        light.AddComponent<Light>();
+        light.AddComponent<LightFlicker>();
+        var intensities = new System.Collections.Generic.List<float>();
+        for (int i = 0; i < 50; i++)
+        {
+            EngineLoop.RunFrame();
+            intensities.Add(light.GetComponent<Light>().intensity);
+        }
+        Assert.Equal(90f, looker.transform.eulerAngles.y, 1);
+        Assert.Equal(45f, spinner.transform.eulerAngles.z, 1);
+        Assert.All(intensities, v => Assert.InRange(v, 1.5f, 1.85f));
+        Assert.True(intensities.Distinct().Count() > 10);
+
+        var chat = new GameObject("Chat").AddComponent<ChatManager>();
+        var hud = new GameObject("HUD").AddComponent<HUDRoot>();
+        var prefab = new GameObject("FollowText");
+        new GameObject("Text").AddComponent<HUDText>().transform.parent = prefab.transform;
+        var speaker = new GameObject("Speaker").AddComponent<ChatParticipant>();
+        speaker.prefab = prefab;
+        EngineLoop.RunFrame();
+        var spawned = hud.transform.GetChild(0);
+        Assert.Equal(speaker.transform, spawned.GetComponent<UIFollowTarget>().target);
+        Assert.Same(spawned.GetComponentInChildren<HUDText>(), speaker.hudText);
+        Assert.Equal(new[] { speaker }, chat.participants);
+
+        HUDRoot.go = null;
+        var lone = new GameObject("Lone").AddComponent<ChatParticipant>();
+        EngineLoop.RunFrame();
+        Assert.False((bool)lone);
+        Assert.Single(chat.participants);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    // J29
+    [Fact]
+    public void SharedPanelsShowAndHideAsTheirCallersExpect()
+    {
+        var run = Played(OtherGuidesDone);
+        CloudSave.Store(1, 3);
+        string reset = "tap " + Setting + "Bt_Reset";
+        run.Do("tap " + Top + "Set", "wait 1", reset);
+        Assert.Equal(Text(43), run.Label(Dialog + "Lb_Tip"));
+        Assert.Equal(Text(45), run.Label(Dialog + "Bt_Ok/Label"));
+        run.Do("tap " + Dialog + "Bt_Hide", "wait 1");
+        Assert.False(run.Shown("UI Root/UiAdvancedTip"));
+        run.Do("tap " + Top + "Set", "wait 1", reset, "tap " + Dialog + "Bt_Ok");
+        Assert.False(run.Shown("UI Root/UiAdvancedTip"));
+        Assert.False(PlayerPrefs.HasKey("usereset"));
+        run.Do("tap " + Top + "Set", "wait 1", reset, "tap " + Dialog + "Bt_Close");
+        Assert.Equal(1, PlayerPrefs.GetInt("usereset"));
+        run.Do("tap " + Top + "Set", "wait 1", reset);
+        Assert.Equal(Text(47), run.Label("UI Root/UiTip/0/Label"));
+        Assert.Equal(Text(46), run.Label("UI Root/UiTip/1/Label"));
+        run.Do("wait 3");
+        Assert.False(run.Shown("UI Root/UiTip/0") || run.Shown("UI Root/UiTip/1"));
+
+        Unlock(run, 6);
+        run.Do("tap " + Setting + "Bt_Close", "wait 1", "tap " + Top + "Bt_Advspeed", "wait 1", "tap UI Root/UiSpeedup/Root0/Button_green");
+        Assert.Equal(Text(191), run.Label("UI Root/UiWait/WaitLb"));
+        Assert.False(run.Shown("UI Root/UiWait"));
+
+        run.Do("tap " + Buttons + "Bt_Shop", "wait 1", "tap UI Root/UiShop/ScrollView/Grid/0/Bt_Buy");
+        Assert.True(run.Shown("UI Root/UiBuildMoneyAni"));
+        run.Do("wait 2.1");
+        Assert.False(run.Shown("UI Root/UiBuildMoneyAni"));
+
+        ConfigManager.UpdateDiamond(5000, true);
+        run.Do("tap UI Root/UiShop/ScrollView/Grid/0#1/Bt_Buy");
+        Assert.True(UiCoinParAni.Self.isplaying);
+        Assert.True(run.Shown("UI Root/UiCoinParAni/0"));
+        run.Do("wait 3");
+        Assert.False(UiCoinParAni.Self.isplaying);
+        Assert.False(run.Shown("UI Root/UiCoinParAni/0"));
+
+        run.Do("tap UI Root/UiShop/ScrollView/Grid/0#4/Bt_Buy", "wait 1");
+        Assert.True(run.Shown("UI Root/UiUpAni"));
+        Assert.False(run.Shown("UI Root/UiUpAni/Bt_Next"));
+        run.Do("wait 2");
+        Assert.Equal("2.00", run.Label("UI Root/UiUpAni/Bg_Border/Lb1"));
+        Assert.Equal(new BigInt((GameRun.Land.land.UnlockingPrice - 1) * 100).GetUnitText(), run.Label("UI Root/UiUpAni/Bg_Border/Lb2"));
+        run.Do("tap UI Root/UiUpAni/Bt_Next");
+        Assert.False(run.Shown("UI Root/UiUpAni"));
+        Assert.Empty(EngineLoop.Errors);
     }
 }
