@@ -52,16 +52,16 @@ public static class Scene
             case "":
                 break;
             case "tap":
-                Listener(rest, output)?.OnClick();
+                OnScreen(rest, output)?.SendMessage("OnClick");
                 EngineLoop.RunFrame();
                 break;
             case "hold":
                 int cut = rest.LastIndexOf(' ');
-                var held = Listener(rest.Substring(0, cut), output);
+                var held = OnScreen(rest.Substring(0, cut), output);
                 if (held == null) break;
-                held.OnPress(true);
+                held.SendMessage("OnPress", true);
                 EngineLoop.Run(Seconds(rest.Substring(cut + 1)));
-                held.OnPress(false);
+                held.SendMessage("OnPress", false);
                 EngineLoop.RunFrame();
                 break;
             case "drag":
@@ -99,9 +99,10 @@ public static class Scene
     }
 
     /// <summary>
-    /// The touch reaches an object on screen: one that is active in the hierarchy.
+    /// The touch reaches an object on screen: one that is active in the hierarchy. It gets the
+    /// UI's touch messages (OnClick, OnPress).
     /// </summary>
-    private static UIEventListener Listener(string path, TextWriter output)
+    private static GameObject OnScreen(string path, TextWriter output)
     {
         var go = GameObject.FindPath(path);
         if (go == null || !go.activeInHierarchy)
@@ -109,7 +110,7 @@ public static class Scene
             output.WriteLine("not on screen: " + path);
             return null;
         }
-        return go.GetComponent<UIEventListener>();
+        return go;
     }
 
     /// <summary>

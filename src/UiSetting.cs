@@ -52,8 +52,9 @@ public class UiSetting : ItemBase
 		LbList.Add(transform.Find("Lb_Tip").GetComponent<UILabel>());
 		LbList.Add(transform.Find("Bt_Reset/Label").GetComponent<UILabel>());
 		LbList.Add(transform.Find("Lb1").GetComponent<UILabel>());
-		// Index 5 is the "Lb1" label, the language list's title. The list order must match the
-		// indices SetShow uses.
+		// Index 5 is the "Lb1" label. It starts hidden but SetShow still fills in its text. The
+		// list order must match the indices SetShow uses.
+		LbList[5].gameObject.SetActive(false);
 	}
 	[HideInInspector]
 	public static UiSetting Self 

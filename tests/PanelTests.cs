@@ -140,7 +140,7 @@ public class PanelTests
         Assert.False(sound[0].mute);
 
         var list = GameObject.FindPath(Setting + "PopupList").GetComponent<UIPopupList>();
-        list.value = Text(180);
+        run.Do("tap " + Setting + "PopupList");
         Assert.Equal(string.Format(Text(181), Text(180)), run.Label(Dialog + "Lb_Tip"));
         run.Do("tap " + Dialog + "Bt_Close");
         Assert.Equal(2, PlayerPrefs.GetInt("languagekey"));
@@ -150,8 +150,7 @@ public class PanelTests
         run.Do("tap " + Top + "Set", "wait 1");
         Assert.Equal("設定", run.Label(Setting + "LbHead"));
         Assert.Equal(Text(180), list.value);
-        list.value = Text(179);
-        run.Do("tap " + Dialog + "Bt_Close");
+        run.Do("tap " + Setting + "PopupList", "tap " + Dialog + "Bt_Close");
         Assert.Equal("_en", ConfigManager.languagepath);
         Assert.Equal("Settings", Text(84));
 

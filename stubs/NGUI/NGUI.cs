@@ -76,6 +76,12 @@ public class UIPopupList : UIWidget
     public List<string> items = new List<string>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     private string selection;
+
+    /// <summary>A tap opens the list; the stand-in then chooses the item after the current one.</summary>
+    void OnClick()
+    {
+        if (items.Count > 0) value = items[(items.IndexOf(value) + 1) % items.Count];
+    }
     /// <summary>The chosen item; a new one calls onChange.</summary>
     public string value
     {
