@@ -127,6 +127,8 @@ public class GameIe : MonoBehaviour
                     }
                     // Removes from the list on the current land, the same list curland refers to.
                     ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.RemoveAt(i);
+                    // Earnings are recomputed without the ended buff.
+                    GameManager.Self.UpdateAllBuildEarn();
                 }
             } 
             for (int i = 0; i < CurRuleList.Count; i++)

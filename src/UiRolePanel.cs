@@ -250,6 +250,7 @@ public class UiRolePanel : ItemBase
         GameManager.Self.UpdateGlod += UpdateGold;
         GameManager.Self.UpdateAngel += UpdateAngle;
         GameManager.Self.UpdateEarns += UpdateEarns;
+        GameManager.Self.UpdateAllBuildEarn += () => UpdateEarns(-1);
         GameManager.Self.UpdateBuffer += updatesilder;
         UIEventListener.Get(Bt_Reincarnation).onClick += this.ClickReincarnation;
         UIEventListener.Get(Bt_travel).onClick += Click_Travel;

@@ -142,7 +142,8 @@ public class UiShop : ItemBase
     public override void Hide()
     {
         SoundHelper.Self.PlaySound("panelclose", 2, 1);
-        GameManager.Self.candrag = true;
+        // The discount pack opened on close stays open after this, and keeps dragging off.
+        GameManager.Self.candrag = !UiShopZheKouPrize.Self.Father.activeSelf;
         base.Hide();
     }
     //动画隐藏，加判断已经完成
