@@ -393,8 +393,9 @@ public static class ConfigManager
 
     /// <summary>
     /// Per-second style income of the current land, used for offline pay. Only auto-pick buildings
-    /// count. For each one, base = profits * Lv * UnlockingPrice * GoldMod / 10. For example, 5 * 2
-    /// * 1 * 10 / 10 = 10. With AngelcoinNub 0 that adds (0 * Angelmod + 100) * 10 / 100 = 10.
+    /// count. For each one, base = profits * Lv * UnlockingPrice * GoldMod / 10 * Profit, as
+    /// GetEarn counts it. For example, 5 * 2 * 1 * 10 / 10 * 1 = 10. With AngelcoinNub 0 that
+    /// adds (0 * Angelmod / 100 + 100) * 10 / 100 = 10.
     /// </summary>
     public static BigInt EarningsCurLand()
     {
@@ -407,7 +408,7 @@ public static class ConfigManager
         {
             if (CurLandConfig.list[i].AutoPick)
             {
-                BigInt earnsBaseMod = new BigInt(ConfigManager.BuildCostConfig[CurLandConfig.list[i].BuildId].profits) * CurLandConfig.list[i].Lv * CurLandConfig.list[i].UnlockingPrice * CurLandConfig.list[i].GoldMod / 10;
+                BigInt earnsBaseMod = new BigInt(ConfigManager.BuildCostConfig[CurLandConfig.list[i].BuildId].profits) * CurLandConfig.list[i].Lv * CurLandConfig.list[i].UnlockingPrice * CurLandConfig.list[i].GoldMod / 10 * new BigInt(CurLandConfig.list[i].Profit);
                 BigInt Angelcoin = new BigInt(curLand.AngelcoinNub);
                 // Integer ratio of the table cd to the building's current Cd. For example, table
                 // 300 and Cd 100 gives 3. A Cd of 0 throws DivideByZeroException. A Cd larger than
@@ -415,7 +416,7 @@ public static class ConfigManager
                 int cdMax = ConfigManager.BuildCostConfig[CurLandConfig.list[i].BuildId].cd / CurLandConfig.list[i].Cd;
                
                 // Only this building's share is scaled by its ratio.
-                profit += ((Angelcoin * curLand.Angelmod + 100) * earnsBaseMod) / 100 * cdMax;
+                profit += ((Angelcoin * curLand.Angelmod / 100 + 100) * earnsBaseMod) / 100 * cdMax;
             }
         }
 
