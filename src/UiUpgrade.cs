@@ -436,6 +436,7 @@ public class UiUpgrade : ItemBase
 			}
 			GameManager.Self.UpdateAllBuildEarn();
 		}
+		GameManager.Self.UpdateEarns(-1);
 		// With an empty list nothing was bought, so the panel is left as it is. Otherwise it is
 		// rebuilt for the currency currently shown.
 		if (CurIndexlist.Count != 0)

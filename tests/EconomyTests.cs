@@ -131,24 +131,27 @@ public class EconomyTests
     [Fact]
     public void UpgradesPanelBuysOneAndAllOnCoinAndAngelTabs()
     {
+        const string Rate = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/Moneys/Labels";
         var run = Started();
         SetCoin("2000");
         run.Do("tap UI Root/UiFollowPanel/1/DragRoot/UnLock/Bt_Yes");
+        GameRun.Land.list[0].AutoPick = GameRun.Land.list[1].AutoPick = true;
         SetCoin("1000000");
-        run.Do("tap UI Root/UiRolePanel/ButtonAnc/Bt_UpGrade", "wait 0.5",
-            "tap UI Root/UiUpgrade/ScrollView/Grid/0/button_yellow");
-        Assert.Equal("750000#0", BuildCoin);
+        run.Do("tap UI Root/UiRolePanel/ButtonAnc/Bt_UpGrade", "wait 0.3");
+        Assert.Equal(-250000, Paid(run, "tap UI Root/UiUpgrade/ScrollView/Grid/0/button_yellow"));
         Assert.Equal("3.00", run.Label(One + "MoveAniRoot/EarnLb"));
-        run.Do("tap UI Root/UiUpgrade/AutoRoot/Bt_Buy");
-        Assert.Equal("0", new BigInt(BuildCoin).GetUnitText());
+        Assert.Equal(-750000, Paid(run, "tap UI Root/UiUpgrade/AutoRoot/Bt_Buy"));
         Assert.Equal("24.00", run.Label(Two + "MoveAniRoot/EarnLb"));
+        Assert.Equal("7.50/s", run.Label(Rate));
+        Assert.Equal("-1#1#2", PlayerPrefs.GetString("UpGradeConfigIndex"));
 
         GameRun.Save.LandCoinList[1].Landmoney.AngelCoin = "30000";
         run.Do("tap UI Root/UiUpgrade/Bt_Angel/1", "wait 0.1", "tap UI Root/UiUpgrade/ScrollView/Grid/0/button_yellow");
         Assert.Equal("6.00", run.Label(One + "MoveAniRoot/EarnLb"));
-        run.Do("tap UI Root/UiUpgrade/AutoRoot/Bt_Buy");
+        run.Do("wait 0.1", "tap UI Root/UiUpgrade/AutoRoot/Bt_Buy");
         Assert.Equal("0", new BigInt(GameRun.Save.LandCoinList[1].Landmoney.AngelCoin).GetUnitText());
         Assert.Equal("10.00", run.Label(One + "MoveAniRoot/EarnLb"));
+        Assert.Equal("17.00/s", run.Label(Rate));
         Assert.Empty(EngineLoop.Errors);
     }
 
