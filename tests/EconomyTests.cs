@@ -9,6 +9,7 @@ public class EconomyTests
     const string Coin = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/MoneyBg/Label";
     const string One = "UI Root/UiFollowPanel/0/DragRoot/Upgrade/";
     const string Two = "UI Root/UiFollowPanel/1/DragRoot/Upgrade/";
+    const string Rate = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/Moneys/Labels";
 
     static GameRun Started()
     {
@@ -125,13 +126,13 @@ public class EconomyTests
         Assert.False(run.Shown(One + "Coin"));
         Assert.Equal(new BigInt(BuildCoin).GetUnitText(), run.Label(Coin));
         Assert.True(new BigInt(BuildCoin) > new BigInt(10100));
+        Assert.Equal("2.50/s", run.Label(Rate));
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
     public void UpgradesPanelBuysOneAndAllOnCoinAndAngelTabs()
     {
-        const string Rate = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/Moneys/Labels";
         var run = Started();
         SetCoin("2000");
         run.Do("tap UI Root/UiFollowPanel/1/DragRoot/UnLock/Bt_Yes");
@@ -195,7 +196,6 @@ public class EconomyTests
     [Fact]
     public void PerSecondRateCountsLevelBonusesAndAngelsAsTheBuildingEarnsThem()
     {
-        const string Rate = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/Moneys/Labels";
         var run = Started();
         SetCoin("5200");
         run.Do("hold " + One + "MoveAniRoot/BtUpgradeAble 3");
