@@ -245,8 +245,8 @@ public class UiActiveRule : ItemBase
         // The reward buff goes to whichever island is current at the time of selling, before any
         // switch happens below.
         ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Add(new BufItem(95, 2160000, 5, 1, 1, 0, 0));//9%效率加成 6小时
-        // When the player is not on island 1, they are moved back to island 1 before the island 4
-        // data is dropped. InitConfig and AddOrChangeLand run before the Remove calls.
+        // When the player is not on island 1, they are moved back to island 1; then the island 4
+        // data is dropped, whichever island the sale was made from.
         if (ConfigManager.CurUseConfig.CurLandIndex != 1)
         {
             // The island on screen is hidden before island 1 is shown.
@@ -265,9 +265,9 @@ public class UiActiveRule : ItemBase
             DBuildManagerOne.Self.SetShow();
             ConfigManager.InitConfig(1);
             ConfigManager.AddOrChangeLand(1);
-            ConfigManager.CurUseConfig.LandList.Remove(4);
-            ConfigManager.CurUseConfig.LandCoinList.Remove(4);
         }
+        ConfigManager.CurUseConfig.LandList.Remove(4);
+        ConfigManager.CurUseConfig.LandCoinList.Remove(4);
 
 
         // Iterates backwards so RemoveAt does not skip the entry that follows a removed timer.
