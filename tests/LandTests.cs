@@ -8,10 +8,10 @@ public class LandTests
     const string Diamonds = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/DiamBg/Label";
     const string Table = "UI Root/UiRolePanel/TopAnc/NeedMoveRoot/Table/";
 
-    /// <summary>Guides done; land 1 owns buildings 1..last at level lv, as the game saves it, restored at a new start.</summary>
+    /// <summary>Guides done (the coin guide shows the gold label); land 1 owns buildings 1..last at level lv, as the game saves it, restored at a new start.</summary>
     static GameRun Prepared(int last, int lv, string angel = "0", int diamond = 0)
     {
-        var first = new GameRun(null, p => PlayerPrefs.SetInt("GuideIndex", 1));
+        var first = new GameRun(null, p => { PlayerPrefs.SetInt("GuideIndex", 1); PlayerPrefs.SetInt("CoinGuide", 5); });
         for (int id = 2; id <= last; id++) ConfigManager.ReleaseBuild(id);
         foreach (var b in GameRun.Land.list) b.Lv = lv;
         GameRun.Save.LandCoinList[1].Landmoney.AngelCoin = angel;
@@ -39,6 +39,7 @@ public class LandTests
         Assert.Equal("60000#0", GameRun.Land.land.AngelcoinNub);
         Assert.Equal("0#0", GameRun.Save.LandCoinList[1].Landmoney.AngelCoin);
         Assert.Equal(1, GameRun.Save.Gold);
+        Assert.Equal("1", run.Label("UI Root/UiRolePanel/TopAnc/NeedMoveRoot/CoinBg/Label"));
         Assert.Equal("0", run.Label(Coin));
         Assert.Equal("600.00", run.Label("UI Root/UiUpAni/Bg_Border/Lb2"));
         Assert.Equal("13.00", run.Label("UI Root/UiFollowPanel/0/DragRoot/Upgrade/MoveAniRoot/EarnLb"));
