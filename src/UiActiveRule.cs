@@ -138,8 +138,8 @@ public class UiActiveRule : ItemBase
 
         string tip = string.Format(ConfigManager.ClinetLanguageConfig[167].describe,nub);
         UiAdvancedTip.Self.SetShow(tip, //tips
+         ConfigManager.ClinetLanguageConfig[169].describe,//取消
          ConfigManager.ClinetLanguageConfig[168].describe,  //确认
-        ConfigManager.ClinetLanguageConfig[169].describe,//取消
             () =>
             {
                 //取消， 关闭界面

@@ -145,7 +145,7 @@ public static class NGUITools
 /// <summary>The stand-in renderer: what a screen would show of the labels. Nothing is drawn.</summary>
 public static class UIRenderer
 {
-    /// <summary>Path and text of each label that is active in the hierarchy, enabled and not empty, in hierarchy order.</summary>
+    /// <summary>Path and text of each label that is active in the hierarchy, enabled, not transparent and not empty, in hierarchy order.</summary>
     public static List<KeyValuePair<string, string>> VisibleLabels()
     {
         var list = new List<KeyValuePair<string, string>>();
@@ -153,7 +153,7 @@ public static class UIRenderer
         {
             if (!go.activeInHierarchy) continue;
             foreach (var c in go.components)
-                if (c is UILabel l && l.enabled && !string.IsNullOrEmpty(l.text)) list.Add(new KeyValuePair<string, string>(go.Path, l.text));
+                if (c is UILabel l && l.enabled && l.alpha > 0 && !string.IsNullOrEmpty(l.text)) list.Add(new KeyValuePair<string, string>(go.Path, l.text));
         }
         return list;
     }
