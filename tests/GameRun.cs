@@ -31,8 +31,8 @@ public class GameRun
 
     /// <summary>
     /// A new process would start with every static field as its initializer sets it: the values
-    /// are taken once, before the first run, and put back before each run; a collection that
-    /// started empty starts empty again.
+    /// are taken once, before the first run, and put back before each run; a collection (they
+    /// all start empty) starts empty again.
     /// </summary>
     private static void ResetStatics()
     {
@@ -45,8 +45,7 @@ public class GameRun
             foreach (var f in statics)
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(f.DeclaringType.TypeHandle);
-                object v = f.GetValue(null);
-                initial[f] = v is System.Collections.ICollection c && !(v is Array) && c.Count > 0 ? null : v;
+                initial[f] = f.GetValue(null);
             }
         }
         foreach (var entry in initial)
