@@ -77,6 +77,8 @@ public static class Scene
             case "pause":
                 EngineLoop.Send("OnApplicationFocus", false);
                 EngineLoop.Send("OnApplicationPause", true);
+                // The engine writes the prefs to disk when the app goes to the background.
+                PlayerPrefs.Save();
                 break;
             case "resume":
                 EngineLoop.Send("OnApplicationPause", false);

@@ -31,7 +31,6 @@ public class StartTests
             "tap UI Root/UiFollowPanel/1/DragRoot/UnLock/Bt_Yes", "pause");
         Assert.Equal(2, GameRun.Land.list.Count);
         string coin = first.Label(Coin);
-        PlayerPrefs.Save();
 
         var second = new GameRun(first.PrefsPath).Do("wait 1");
         Assert.Equal(2, GameRun.Land.list.Count);
