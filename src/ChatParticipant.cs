@@ -26,8 +26,9 @@ public class ChatParticipant : MonoBehaviour
 		{
 			var go = NGUITools.AddChild(HUDRoot.go, prefab);
 			mText = go.GetComponentInChildren<HUDText>();
-			// The spawned text tracks this participant's transform.
-			go.AddComponent<UIFollowTarget>().target = transform;
+			// The spawned text tracks the lookAt point when one is assigned, else this participant's
+			// transform.
+			go.AddComponent<UIFollowTarget>().target = (lookAt != null) ? lookAt : transform;
 
 			if (ChatManager.instance != null)
 				ChatManager.instance.AddParticipant(this);

@@ -625,9 +625,10 @@ public static class ConfigManager
     }
 
     /// <summary>
-    /// Offline pay for costtime seconds. profit already holds the type 3 boost, and for each type 3
-    /// buff, sb is its remaining time in seconds, never below 0. For example, costtime 1000 and sb
-    /// 400 give 400 * profit + 600 * profit / BufUpClinet.
+    /// Offline pay for costtime seconds. profit already holds every type 3 boost, so one type 3
+    /// buff (the last in the list) pays the period: sb is its remaining time in seconds, never
+    /// below 0. For example, costtime 1000 and sb 400 give 400 * profit + 600 * profit /
+    /// BufUpClinet.
     /// </summary>
     public static BigInt GetOfflineEarningsMath(int costtime, bool cancosttime = false)
     {
@@ -638,7 +639,7 @@ public static class ConfigManager
         bool ishave = false;
         for (int i = CurLandConfig.land.Buflist.Count - 1; i >= 0; i--)
         {
-            if (CurLandConfig.land.Buflist[i].type == 3)
+            if (CurLandConfig.land.Buflist[i].type == 3 && !ishave)
             {
                 ishave = true;
                 int sb = (CurLandConfig.land.Buflist[i].TotalTime - CurLandConfig.land.Buflist[i].HaveRunTime) / 100;
@@ -649,8 +650,6 @@ public static class ConfigManager
                 }
                 if (costtime > sb)
                 {
-                    // With several type 3 buffs, each adds its own full boosted and unboosted
-                    // share, so the total grows with the number of buffs.
                     offline += sb * profit;
                     offline += (costtime - sb) * profit / CurLandConfig.land.Buflist[i].BufUpClinet;
                 }

@@ -180,6 +180,7 @@ public class DBuildManagerOne : ItemBase
             ParParIntensify = ts.Find("0/SjParIntensify").GetComponent<ParticleSystem>();
 
             parBuild = ts.Find("0/jianzhu").GetComponent<ParticleSystem>();
+            CurIdelAnimation = Mainmodel.GetComponent<Animation>();
             // All effects start paused and hidden, so nothing plays until a call turns it on.
             parBuild.gameObject.SetActive(false);
             ParParIntensify.Pause();
@@ -430,6 +431,7 @@ public class DBuildManagerTwo : ItemBase
             parGetMoneyOnce = ts.Find("0/qian02").GetComponent<ParticleSystem>();
             ParParIntensify = ts.Find("0/SjParIntensify").GetComponent<ParticleSystem>();
             parBuild = ts.Find("0/jianzhu").GetComponent<ParticleSystem>();
+            CurIdelAnimation = Mainmodel.GetComponent<Animation>();
             parBuild.gameObject.SetActive(false);
             ParParIntensify.Pause();
             parUpgrade.Pause();
@@ -676,6 +678,7 @@ public class DBuildManagerThree : ItemBase
             parGetMoneyOnce = ts.Find("0/qian02").GetComponent<ParticleSystem>();
             ParParIntensify = ts.Find("0/SjParIntensify").GetComponent<ParticleSystem>();
             parBuild = ts.Find("0/jianzhu").GetComponent<ParticleSystem>();
+            CurIdelAnimation = Mainmodel.GetComponent<Animation>();
             parBuild.gameObject.SetActive(false);
             ParParIntensify.Pause();
             parUpgrade.Pause();
@@ -930,6 +933,7 @@ public class DBuildManagerFour : ItemBase
             parGetMoneyOnce = ts.Find("0/qian02").GetComponent<ParticleSystem>();
             ParParIntensify = ts.Find("0/SjParIntensify").GetComponent<ParticleSystem>();
             parBuild = ts.Find("0/jianzhu").GetComponent<ParticleSystem>();
+            CurIdelAnimation = Mainmodel.GetComponent<Animation>();
             parBuild.gameObject.SetActive(false);
             ParParIntensify.Pause();
             parUpgrade.Pause();

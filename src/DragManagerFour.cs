@@ -64,10 +64,11 @@ public class DragManagerFour : MonoBehaviour
                     if (offesty > 0.005f || offesty < -0.005f)
                     {
                         // Dragging may overshoot the rest range 0..9 by up to 1.5 units on each
-                        // side before movement stops.
-                        if (DragTransform.position.y < 10.5f)
+                        // side: a step that would end beyond that is dropped, so the view can
+                        // still be dragged back.
+                        if (DragTransform.position.y - offesty < 10.5f)
                         {
-                            if (DragTransform.position.y > -1.5f)
+                            if (DragTransform.position.y - offesty > -1.5f)
                             {
                                 DragTransform.position = new Vector3(DragTransform.position.x, DragTransform.position.y - offesty);
                             }

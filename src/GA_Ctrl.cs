@@ -14,7 +14,7 @@ public class GA_Ctrl  {
 		if(State){
 			Connect.PostEvent (location,Type,"successs");
 		}else{
-			Connect.PostEvent (location,Type,"successs");
+			Connect.PostEvent (location,Type,"fail");
 		}
 	}
 	/// <summary>
@@ -31,7 +31,7 @@ public class GA_Ctrl  {
 		if(State){
 			Connect.PostEvent (location,Type.ToString(),"successs");
 		}else{
-			Connect.PostEvent (location,Type.ToString(),"successs");
+			Connect.PostEvent (location,Type.ToString(),"fail");
 		}
 	}
 	public static void GA_EVENT(string location ,int Type,int State){
@@ -63,7 +63,7 @@ public class GA_Ctrl  {
 		if(State){
 			Connect.PostEvent (location,"success","Click");
 		}else{
-			Connect.PostEvent (location,"success","Click");
+			Connect.PostEvent (location,"fail","Click");
 		}
 	}
 }

@@ -89,9 +89,9 @@ public class GameIe : MonoBehaviour
             if (costAlltime > 59 && ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list.Count > 2)
             {
                 // After the first minute, with more than two buildings on the current land, this
-                // fires whenever the whole-second count is a multiple of 120; as ticks are 0.1 s
-                // it can fire on up to ten ticks of that second.
-                int count = (int)(costAlltime) % 120;
+                // fires on the one tick (counted in tenths, rounded as above) that reaches a
+                // multiple of 120 seconds.
+                int count = (int)System.Math.Round(costAlltime * 10) % 1200;
                 if (count == 0)
                 {
                     flychoosecount = 0;

@@ -18,7 +18,10 @@ public class BigIntTests
         Assert.Equal("20000000#6", b.SetToString());
         Assert.Equal("37020000#7", (a * 3).SetToString());
         Assert.Equal("12345678#7", a.SetToString());
+        Assert.Equal("37020000#7", (3 * a).SetToString());
+        Assert.Equal("12345678#7", a.SetToString());
         Assert.Equal("40000000#5", (b / 5).SetToString());
+        Assert.Equal("500#0", (new BigInt("10000000#3") / 20000000).SetToString());
         Assert.Equal("0#0", (new BigInt(5) / b).SetToString());
     }
 

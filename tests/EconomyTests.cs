@@ -127,6 +127,10 @@ public class EconomyTests
         Assert.Equal(new BigInt(BuildCoin).GetUnitText(), run.Label(Coin));
         Assert.True(new BigInt(BuildCoin) > new BigInt(10100));
         Assert.Equal("2.50/s", run.Label(Rate));
+        // A level bonus halves building 2's cycle: only its own share doubles.
+        ConfigManager.UpdateBuildProfit(2, 2, 2);
+        GameManager.Self.UpdateEarns(-1);
+        Assert.Equal("4.50/s", run.Label(Rate));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -190,6 +194,24 @@ public class EconomyTests
         GameRun.Land.land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, 2, 4320000 - 360000));
         run = Returned(run, 3 * 3600).Do("wait 1.1");
         Assert.Equal("3.45K", run.Label("UI Root/UiOffline/Bg/Bg_qian/Label2"));
+        // Two x2 boosts with 4 hours left: x4 all the time away, paid once.
+        GameRun.Land.land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, 2, 2880000));
+        GameRun.Land.land.Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, 2, 2880000));
+        run = Returned(run, 3 * 3600).Do("wait 1.1");
+        Assert.Equal("10.20K", run.Label("UI Root/UiOffline/Bg/Bg_qian/Label2"));
+        File.Delete(run.PrefsPath);
+    }
+
+    [Fact]
+    public void OfflineReturnAdvancesEachBuffOnceAndKeepsOneCashTimer()
+    {
+        var run = Started();
+        // First in the list, the cash claim's 1.5-hour timer; then a 12-hour speed boost.
+        GameRun.Land.land.Buflist.Add(new BufItem(99, 15 * 60 * 600, 5, 1, 1, 0, 0));
+        GameRun.Land.land.Buflist.Add(new BufItem(2, 4320000, 4, 2, 0, 2, 0));
+        run = Returned(run, 7 * 3600).Do("wait 1.1");
+        Assert.InRange(GameRun.Land.land.Buflist.Find(b => b.BufIndex == 2).HaveRunTime, 7 * 360000, 7 * 360000 + 300);
+        Assert.DoesNotContain(GameRun.Land.land.Buflist, b => b.BufIndex == 99);
         File.Delete(run.PrefsPath);
     }
 

@@ -269,15 +269,20 @@ public class PanelTests
         speaker.prefab = prefab;
         EngineLoop.RunFrame();
         var spawned = hud.transform.GetChild(0);
-        Assert.Equal(speaker.transform, spawned.GetComponent<UIFollowTarget>().target);
+        Assert.Same(speaker.transform, spawned.GetComponent<UIFollowTarget>().target);
         Assert.Same(spawned.GetComponentInChildren<HUDText>(), speaker.hudText);
         Assert.Equal(new[] { speaker }, chat.participants);
+        var pointer = new GameObject("Pointer").AddComponent<ChatParticipant>();
+        pointer.prefab = prefab;
+        pointer.lookAt = new GameObject("Head").transform;
+        EngineLoop.RunFrame();
+        Assert.Same(pointer.lookAt, hud.transform.GetChild(1).GetComponent<UIFollowTarget>().target);
 
         HUDRoot.go = null;
         var lone = new GameObject("Lone").AddComponent<ChatParticipant>();
         EngineLoop.RunFrame();
         Assert.False((bool)lone);
-        Assert.Single(chat.participants);
+        Assert.Equal(2, chat.participants.Count);
         Assert.Empty(EngineLoop.Errors);
     }
 

@@ -19,6 +19,7 @@ public class StartTests
         Assert.Equal("Next", run.Label("UI Root/UiGuide/Anchor/Bt_Next/Label"));
         var music = GameObject.FindPath("SoundHelper").GetComponent<AudioSource>();
         Assert.True(music.isPlaying && music.clip.name == "bg" && music.loop);
+        DBuildManagerOne.Self.list[0].Set();
         Assert.Empty(EngineLoop.Errors);
     }
 
