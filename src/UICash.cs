@@ -120,8 +120,9 @@ public class UiCash : ItemBase
             // The step is saved before hiding, so the next open asks for an ad even if the app
             // closes now.
             PlayerPrefs.SetInt("CashIndex",1);
+            // Closed before the burst, which keeps dragging off until it ends.
+            Hide();
             UiBuildMoneyAni.Self.SetShow(Money);
-            base.Hide();
 
         }
         else if(CashIndex == 1)        //免费+广告

@@ -243,7 +243,8 @@ public class UiActiveRule : ItemBase
             PlayerPrefs.SetInt("Build_Effect_" + i + "Landid_" + 4, (i - 1) * 200);
         }
         // The reward buff goes to whichever island is current at the time of selling, before any
-        // switch happens below.
+        // switch happens below: sold on island 4, AddOrChangeLand(1) carries it (as buffs 95 to
+        // 100 are carried) to island 1 before island 4 is dropped.
         ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist.Add(new BufItem(95, 2160000, 5, 1, 1, 0, 0));//9%效率加成 6小时
         // When the player is not on island 1, they are moved back to island 1; then the island 4
         // data is dropped, whichever island the sale was made from.

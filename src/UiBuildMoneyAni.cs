@@ -17,6 +17,8 @@ public class UiBuildMoneyAni : ItemBase {
     private ParticleSystem par;
     //文本
     private UILabel LbMoney;
+    //延时关闭
+    private Coroutine hideTimer;
     /// <summary>
     /// Private so the panel is only built through Self.
     /// </summary>
@@ -57,8 +59,9 @@ public class UiBuildMoneyAni : ItemBase {
         LbMoney.text = nub.GetUnitText ();
         par.Play ();
         // Runs on GameIe's coroutine host because this class is not a MonoBehaviour. Calling again
-        // before 2 s starts another timer, and the earlier timer still hides the panel.
-        GameIe.Self.StartCoroutine (PlayHide ());
+        // before 2 s stops the earlier timer, so the panel hides 2 s after the last call.
+        GameIe.Self.StopCoroutine (hideTimer);
+        hideTimer = GameIe.Self.StartCoroutine (PlayHide ());
     }
     //延时 关闭显示
     private IEnumerator PlayHide() {

@@ -382,9 +382,11 @@ public class UiDoubleCash : ItemBase
                     }
 
                     // If the boost expired between opening the pop-up and paying, a fresh boost is
-                    // created at the stored multiplier. In that case the multiplier is not raised.
+                    // created at the stored multiplier. In that case the multiplier is not raised,
+                    // and neither is the price.
                     if (!flag)
                     {
+                        this.LbCostNub.text = num.ToString();
                         var num4 = 2;
                         if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
                         {
@@ -454,8 +456,8 @@ public class UiDoubleCash : ItemBase
             }
 
             Debug.Log(flag);
-            // With no live buff, the stored multiplier, or x2 by default, drives the labels. Here
-            // the price is not capped.
+            // With no live buff, the stored multiplier, or x2 by default, drives the labels. The
+            // price is capped at 500 here too.
             if (!flag)
             {
                 var num2 = 2;
@@ -464,7 +466,7 @@ public class UiDoubleCash : ItemBase
                     num2 = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                 }
 
-                this.LbCostNub.text = ((num2 - 1) * 100).ToString();
+                this.LbCostNub.text = Math.Min((num2 - 1) * 100, 500).ToString();
                 this.LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, num2);
                 this.LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, num2);
                 this.TbLbAddNub.text = "X" + num2.ToString();

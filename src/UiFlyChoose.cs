@@ -66,6 +66,8 @@ public class UiFlyChoose : ItemBase
     /// <param name="go"></param>
     private void ClickTwo(GameObject go)
     {
+        // The backdrop goes off when the hide animation starts: the reward is taken once.
+        if (!bgblack.activeSelf) return;
         // Both events record whether an ad was loaded at the moment of the click, before the check
         // below decides what happens.
         GA_Ctrl.GA_EVENT("Videoloaded", "FlyWatchtime", AdMgr.Instance.IsRewardVideoAdLoaded);
@@ -126,6 +128,7 @@ public class UiFlyChoose : ItemBase
     /// <param name="go"></param>
     private void ClickOne(GameObject go)
     {
+        if (!bgblack.activeSelf) return;
         if (curtype == 1)
         {
             ConfigManager.UpdateCurLandBuildCoin(curbigint, true);

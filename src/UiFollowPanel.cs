@@ -824,6 +824,7 @@ public class UiFollowPanel : ItemBase
         private bool uptype = false;
         private UISprite SpManagerIcon;
         private UISprite SpManagerBorder;
+        private Coroutine borderAni;
         private UISprite SpDefaultMoneyIcon;
         private UISprite SlierMoneyIcon;
 
@@ -1739,8 +1740,9 @@ public class UiFollowPanel : ItemBase
                 {
                     SetManager();
                 }
-                //控制边框
-                GameIe.Self.StartCoroutine(BorderAni());
+                //控制边框: one loop a slot, the one started before is stopped
+                GameIe.Self.StopCoroutine(borderAni);
+                borderAni = GameIe.Self.StartCoroutine(BorderAni());
 
                 //控制coin动画和数量
                 if (EarningsNub > new BigInt(0))
@@ -1752,8 +1754,8 @@ public class UiFollowPanel : ItemBase
                     CoinAni.gameObject.SetActive(false);
                 }
 
-                //控制升级按钮
-                if (Coin > curconsume)
+                //控制升级按钮: an equal amount enables it, as in SetBpgradBtOfType
+                if (Coin >= curconsume)
                 {
                     BtUpgradeAble.SetActive(true);
                     BtUpgradeUnAble.SetActive(false);

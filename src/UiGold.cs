@@ -143,9 +143,8 @@ public class UiGold : ItemBase
         LbMoneyNub.text = curnub.ToString();
         int NeetDiNub = curnub * 20;
         LbBtMoney.text = (NeetDiNub).ToString();
-        // Strictly greater, so holding exactly the cost (e.g. 20 diamonds for 1 gold) still shows
-        // the gray button.
-        if (ConfigManager.CurUseConfig.Diamond> NeetDiNub)
+        // Holding exactly the cost (e.g. 20 diamonds for 1 gold) is enough.
+        if (ConfigManager.CurUseConfig.Diamond >= NeetDiNub)
         {
             Bt_CanBuy.SetActive(true);
             Bt_CantBuy.SetActive(false);
@@ -174,7 +173,7 @@ public class UiGold : ItemBase
         LbMoneyNub.text = curnub.ToString();
         int NeetDiNub = curnub * 20;
         LbBtMoney.text = (NeetDiNub).ToString();
-        if (ConfigManager.CurUseConfig.Diamond > NeetDiNub)
+        if (ConfigManager.CurUseConfig.Diamond >= NeetDiNub)
         {
             Bt_CanBuy.SetActive(true);
             Bt_CantBuy.SetActive(false);
@@ -267,8 +266,8 @@ public class UiGold : ItemBase
         LbAddNub.text ="x"+ nublist[curindex];
         LbMoneyNub.text = "1";
         LbBtMoney.text = "20";
-        // Same strict check as the step buttons, for the default cost of 20 for 1 gold.
-        if (ConfigManager.CurUseConfig.Diamond > 20)
+        // Same check as the step buttons, for the default cost of 20 for 1 gold.
+        if (ConfigManager.CurUseConfig.Diamond >= 20)
         {
             Bt_CanBuy.SetActive(true);
             Bt_CantBuy.SetActive(false);

@@ -885,14 +885,13 @@ public class UiGuide : ItemBase
 
     public void SetNewLandGuide()
     {
-        // Show and curtype run before the completion check, so a finished new-land guide still
-        // shows the overlay.
-        Show();
-        curtype = 10;
+        // A finished new-land guide shows nothing, not even the overlay.
         if (PlayerPrefs.GetInt("NewLandGuide") > 4)
         {
             return;
         }
+        Show();
+        curtype = 10;
 
         if (bigcase == 0)
         {

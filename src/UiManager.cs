@@ -417,6 +417,7 @@ public class UiManager : ItemBase
                 int id = i + 1;
                 ManagerList[i].SetShow(ConfigManager.ManagerItemTextConfig[id]);
             }
+            LbTip.gameObject.SetActive(false);
         }
         // Checks whether any row was affordable. Reached through self, which is this same
         // singleton instance.

@@ -231,6 +231,8 @@ public class UiOffline : ItemBase
     }
     public void AniHide()
     {
+        // The backdrop goes off when the hide animation starts: the base earnings are paid once.
+        if (!bgblack.activeSelf) return;
         bgblack.SetActive(false);
         Father.transform.DOScale(new Vector3(GameManager.Self.XBigCoefficient + 0.1f, GameManager.Self.YBigCoefficient + 0.1f, GameManager.Self.ZBigCoefficient + 0.1f), 0.05f).SetEase(Ease.Linear).OnComplete(
             () =>

@@ -152,7 +152,7 @@ public class UiRule : ItemBase
                 SpBingo.transform.localScale = new Vector3(5, 5, 5);
                 SpBingo.transform.DOScale(Vector3.one, 0.5f).SetEase(DG.Tweening.Ease.InOutBack);
 
-                Bt_NotBuy.SetActive(true);
+                Bt_IsBuy.SetActive(true);
                 Bt_CanBuy.SetActive(false);
                 SpBingo.gameObject.SetActive(true);
                 // Only the presence of this key matters to SetRule (HasKey), not its value, so a
@@ -174,7 +174,7 @@ public class UiRule : ItemBase
                 SpBingo.transform.localScale = new Vector3(5, 5, 5);
                 SpBingo.transform.DOScale(Vector3.one, 0.5f).SetEase(DG.Tweening.Ease.InOutBack);
 
-                Bt_NotBuy.SetActive(true);
+                Bt_IsBuy.SetActive(true);
                 Bt_CanBuy.SetActive(false);
                 SpBingo.gameObject.SetActive(true);
                 PlayerPrefs.SetInt("smallrulekey" + CurItem.id, 0);

@@ -1469,8 +1469,8 @@ public class UiRolePanel : ItemBase
     }
 
     /// <summary>
-    /// Refreshes every counter and button each time the panel opens. Init runs after the Update*
-    /// calls, so it clears the red badges and counters that SetRedsActive had just set.
+    /// Refreshes every counter and button each time the panel opens. Init runs before the Update*
+    /// calls, so the red badges and counters that SetRedsActive sets are kept.
     /// </summary>
     public void SetShow()
     {
@@ -1482,14 +1482,15 @@ public class UiRolePanel : ItemBase
         }
         else
         {
-            GameIe.Self.StartCoroutine(PlayNewLandRootAni());
+            // The badge's loop is still running while the sale is offered: it is not started again.
+            NewLandRoot.SetActive(PlayerPrefs.GetInt("hasselldimland") == 1);
         }
+        this.Init();
         this.UpdateDimas();
         this.UpdateBuildCoin();
         this.UpdateGold();
         this.UpdateAngle();
         this.UpdateEarns(0);
-        this.Init();
         this.Show();
         SetAdvSpeedBt();
         UpBuildIcoinSp.text = "$";
@@ -1732,7 +1733,8 @@ public class UiRolePanel : ItemBase
                 flynub = 3;
             }
             bool isvideoad = false;
-            System.Random rd2 = new System.Random();
+            // The same generator draws again, so the choice does not follow the prize drawn above.
+            System.Random rd2 = rd;
             // rd2.Next(95, 101) gives 95 to 100, so the video path is taken with 5/6 odds and the
             // direct grant with 1/6.
             if (rd2.Next(95, 101) < 100)

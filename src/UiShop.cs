@@ -291,9 +291,11 @@ public class UiShop : ItemBase
         self.LbAddNub.text = AddNub.ToString();
 
         Show();
-        // Whatever type was asked for, the list is then forced to diamonds and both props tab
-        // buttons are hidden, so the tab state set above is overridden.
+        // Whatever type was asked for, the list is then forced to diamonds, the diamond tab shows
+        // selected and both props tab buttons are hidden, so the tab state set above is overridden.
         type = 3;
+        Bt_Diamond.SetActive(true);
+        Bt_UnDiamond.SetActive(false);
         Bt_Props.SetActive(false);
         Bt_UnProps.SetActive(false);
         SetItem(type);

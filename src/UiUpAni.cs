@@ -20,6 +20,7 @@ public class UiUpAni : ItemBase
     ParticleSystem par1;
     ParticleSystem par2;
     Transform LbRoot;
+    Coroutine ani;
     System.Collections.Generic.List<UILabel> LbList = new System.Collections.Generic.List<UILabel>();
     private UiUpAni() { }
     public UiUpAni(Transform transform)
@@ -90,8 +91,9 @@ public class UiUpAni : ItemBase
         Lb1.text = one.GetUnitText();
         Lb2.text = two.GetUnitText();
         // The sequence runs on another object's coroutine runner, so it keeps going after this
-        // panel hides; showing again before it ends starts a second sequence alongside the first.
-        GameIe.Self.StartCoroutine(Ani());
+        // panel hides; showing again before it ends stops it and starts the sequence anew.
+        GameIe.Self.StopCoroutine(ani);
+        ani = GameIe.Self.StartCoroutine(Ani());
     }
     /// <summary>
     /// Timeline: icon grows over 0.5s, labels appear at 1s, second label about 0.55s later, Next

@@ -168,7 +168,7 @@ public class EconomyTests
         run = Returned(run, 3 * 3600).Do("wait 1.1");
         Assert.Equal("2.55K", run.Label("UI Root/UiOffline/Bg/Bg_qian/Label2"));
         Assert.Equal("2:50:00", run.Label("UI Root/UiOffline/Bg/Label2"));
-        Assert.Equal(255000, Paid(run, "tap UI Root/UiOffline/Bt_Close", "wait 0.3"));
+        Assert.Equal(255000, Paid(run, "tap UI Root/UiOffline/Bt_Close", "tap UI Root/UiOffline/Bt_Close", "wait 0.3"));
         Assert.False(run.Shown("UI Root/UiOffline"));
 
         run = Returned(run, 3 * 3600).Do("wait 1.1");
@@ -241,7 +241,10 @@ public class EconomyTests
         run.Do(Cash, "wait 0.4");
         Assert.Equal("5.40K", run.Label("UI Root/UiCash/BtBg0/Money"));
         Assert.Equal("0", run.Label("UI Root/UiCash/BtBg0/CoinLb"));
+        var effects = GameObject.FindPath("SoundHelper").GetComponentsInChildren<AudioSource>()[1];
+        effects.played.Clear();
         Assert.Equal(540000, Paid(run, "tap UI Root/UiCash/Bt_Get"));
+        Assert.Contains(effects.played, c => c.name == "panelclose");
         Assert.Equal(1, PlayerPrefs.GetInt("CashIndex"));
 
         run.Do(Cash, "wait 0.4");

@@ -136,7 +136,7 @@ public class ShopTests
         if (run.Shown("UI Root/UiFlyChoose"))
         {
             doubled = run.Label("UI Root/UiFlyChoose/Info0/Bt_Get/Label");
-            run.Do("tap UI Root/UiFlyChoose/Info0/Bt_Get");
+            run.Do("tap UI Root/UiFlyChoose/Info0/Bt_Get", "tap UI Root/UiFlyChoose/Info0/Bt_Get");
         }
         string paid = GameRun.Save.Diamond > 0 ? GameRun.Save.Diamond.ToString() : (ConfigManager.GetCurLandBuildCoin() - coins).GetUnitText();
         if (doubled != null) Assert.Equal(doubled, paid);
