@@ -602,13 +602,13 @@ public static class ConfigManager
             {
                 playtimes = PlayerPrefs.GetInt("CashIndex");
             }
-            // A CashIndex of 4 hides the cash button. A positive value below 4 animates it. Zero
-            // or negative hides it.
+            // A CashIndex of 4 hides the cash button. A value from 0 (the free claim still
+            // waiting) to 3 animates it. A negative one hides it.
             if (playtimes == 4)
             {
                 UiRolePanel.Self.Bt_Cash.SetActive(false);
             }
-            else if (playtimes > 0)
+            else if (playtimes >= 0)
             {
                 UiRolePanel.Self.ShowBtCashAni();
             }
@@ -621,6 +621,9 @@ public static class ConfigManager
         {
             UiRolePanel.Self.Bt_Cash.SetActive(false);
         }
+        // The time away is paid and run off now: a second call on the same return (focus and
+        // pause both start one) finds no time away.
+        CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Leavetime = timet.ToString();
         return offline;
     }
 
@@ -661,8 +664,9 @@ public static class ConfigManager
 
             }
             // Applies to every buff in the list, not only type 3, and runs once per buff as the
-            // loop goes.
-            if (cancosttime)
+            // loop goes. Buffs 95 to 100 are left: they are carried over from the land just left,
+            // where they have already run.
+            if (cancosttime && CurLandConfig.land.Buflist[i].BufIndex < 95)
             {
                 ConfigManager.CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime =
                 ConfigManager.CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime + costtime * 100;
@@ -1053,8 +1057,8 @@ CurUseConfig.LandList[lastindex].land.Buflist[i].BufIndex == 97
     }
 
     /// <summary>
-    /// isAuto sets AutoPick only. Otherwise Up is stored as CostDiscount and the upgrade cost is
-    /// refreshed. Every building matching the id is changed.
+    /// isAuto sets AutoPick and starts a cycle where none runs. Otherwise Up is stored as
+    /// CostDiscount and the upgrade cost is refreshed. Every building matching the id is changed.
     /// </summary>
     public static void UpdateBuildAuto(int buildindex, bool isAuto, int Up)
     {
@@ -1067,6 +1071,8 @@ CurUseConfig.LandList[lastindex].land.Buflist[i].BufIndex == 97
                     if (isAuto)
                     {
                         ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[i].AutoPick = true;
+                        // A building left full has no cycle running: the manager starts one.
+                        GameIe.Self.AddRule(ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[i].Cd, 0, buildindex);
                     }
                     else
                     {

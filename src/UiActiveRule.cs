@@ -135,6 +135,11 @@ public class UiActiveRule : ItemBase
     void ClickBuy(GameObject go)
     {
         //界面显示“XX粉钻购买任务r任务xxx规则”，选择确定或者取消，确定购买任务完成的奖励，取消购买无奖励：
+        // The button stays on screen while the panel closes: once sold (state 2) it sells no more.
+        if (PlayerPrefs.GetInt("hasselldimland") != 1)
+        {
+            return;
+        }
 
         string tip = string.Format(ConfigManager.ClinetLanguageConfig[167].describe,nub);
         UiAdvancedTip.Self.SetShow(tip, //tips

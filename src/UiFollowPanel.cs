@@ -1201,8 +1201,9 @@ public class UiFollowPanel : ItemBase
                     if (config != null)
                     {
                         // Earnings are added only while the saved timemax is below the table's
-                        // timemax. At the cap, only the stored amount is shown.
-                        if (config.timemax < ConfigManager.BuildCostConfig[BuildId].timemax)
+                        // timemax, or with a manager, who pays what is stored. At the cap, only the
+                        // stored amount is shown.
+                        if (config.AutoPick || config.timemax < ConfigManager.BuildCostConfig[BuildId].timemax)
                         {
                             BigInt newEarnningNub = ConfigManager.GetEarn(config);
                             if (config.AutoPick)

@@ -807,6 +807,13 @@ public class UiGuide : ItemBase
         curtype = 8;
         Show();
         Debug.Log(bigcase);
+        // After a restart the guide goes on from its saved stage, as its callers expect, so its
+        // gold is granted once.
+        if (bigcase == 0 && PlayerPrefs.HasKey("CoinGuide"))
+        {
+            bigcase = PlayerPrefs.GetInt("CoinGuide") + 1;
+            Root[7].SetActive(true);
+        }
         if (bigcase == 0)
         {
             bigcase++;
@@ -892,7 +899,12 @@ public class UiGuide : ItemBase
         }
         Show();
         curtype = 10;
-
+        // After a restart the guide goes on from its saved stage, as its callers expect.
+        if (bigcase == 0 && PlayerPrefs.GetInt("NewLandGuide") > 0)
+        {
+            bigcase = PlayerPrefs.GetInt("NewLandGuide");
+            Root[9].SetActive(true);
+        }
         if (bigcase == 0)
         {
             // The shared Next button is hidden for the first new-land step and shown again in the

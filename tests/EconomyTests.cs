@@ -114,7 +114,8 @@ public class EconomyTests
         SetCoin("2000");
         run.Do("tap UI Root/UiFollowPanel/1/DragRoot/UnLock/Bt_Yes");
         SetCoin("230100");
-        run.Do("tap UI Root/UiRolePanel/ButtonAnc/Bt_Manager", "wait 0.5",
+        // Building 1 is left full (10 cycles stored) before its manager is hired.
+        run.Do("wait 21", "tap UI Root/UiRolePanel/ButtonAnc/Bt_Manager", "wait 0.5",
             "tap UI Root/UiManager/ScrollView/Grid/0/button_yellow");
         Assert.True(GameRun.Land.list[0].AutoPick);
         Assert.False(GameRun.Land.list[1].AutoPick);
@@ -210,8 +211,15 @@ public class EconomyTests
         GameRun.Land.land.Buflist.Add(new BufItem(99, 15 * 60 * 600, 5, 1, 1, 0, 0));
         GameRun.Land.land.Buflist.Add(new BufItem(2, 4320000, 4, 2, 0, 2, 0));
         run = Returned(run, 7 * 3600).Do("wait 1.1");
-        Assert.InRange(GameRun.Land.land.Buflist.Find(b => b.BufIndex == 2).HaveRunTime, 7 * 360000, 7 * 360000 + 300);
+        var speed = GameRun.Land.land.Buflist.Find(b => b.BufIndex == 2);
+        Assert.InRange(speed.HaveRunTime, 7 * 360000, 7 * 360000 + 300);
         Assert.DoesNotContain(GameRun.Land.land.Buflist, b => b.BufIndex == 99);
+        // An hour in the background: the focus and the pause callbacks both compute the return.
+        int before = speed.HaveRunTime;
+        run.Do("pause");
+        GameRun.Land.land.Leavetime = (ConfigManager.GetCurrentTimeUnix() - 3600).ToString();
+        run.Do("resume", "wait 0.1");
+        Assert.InRange(speed.HaveRunTime - before, 360000, 360000 + 300);
         File.Delete(run.PrefsPath);
     }
 
@@ -236,7 +244,9 @@ public class EconomyTests
     {
         var run = Started();
         GameRun.Land.list[0].AutoPick = true;
-        run = Returned(run, 7 * 3600).Do("wait 1.1", "tap UI Root/UiOffline/Bt_Close", "wait 0.3");
+        run = Returned(run, 7 * 3600).Do("wait 1.1", "tap UI Root/UiOffline/Bt_Close", "wait 0.3", "pause");
+        // Started again while the claim waits: its button is still there.
+        run = new GameRun(run.PrefsPath).Do("wait 1.1");
         const string Cash = "tap UI Root/UiRolePanel/ButtonAnc/Bt_BuildForCoin";
         run.Do(Cash, "wait 0.4");
         Assert.Equal("5.40K", run.Label("UI Root/UiCash/BtBg0/Money"));

@@ -120,8 +120,11 @@ public class LandTests
         Assert.Equal("Open Roller Coaster, Concert Stage, Fireworks Show", run.Label("UI Root/UiActiveRule/ScrollView/Grid/5/Tip"));
         Assert.Equal("0/3", run.Label("UI Root/UiActiveRule/ScrollView/Grid/5/Nub"));
         Assert.True(run.Shown("UI Root/UiActiveRule/Bt_NotSell"));
+        // Land 1 left an hour ago: its pay for that hour does not run the festival's timer again.
+        GameRun.Save.LandList[1].land.Leavetime = (ConfigManager.GetCurrentTimeUnix() - 3600).ToString();
         run.Do("tap UI Root/UiActiveRule/Bt_Close", "wait 1", "tap " + Table + "Bt_Return", "wait 1");
         Assert.Equal(1, GameRun.Save.CurLandIndex);
+        Assert.InRange(GameRun.Land.land.Buflist.Find(b => b.BufIndex == 100).HaveRunTime, 1, 1000);
         Assert.True(run.Shown("3D Root/3DBuildRootOne"));
         Assert.False(run.Shown("3D Root/3DBuildRootFour"));
         Assert.True(run.Shown(Table + "Bt_Newland"));
@@ -155,7 +158,8 @@ public class LandTests
         foreach (var b in buttons) run.Do("tap " + Table + b, "wait 1");
         Assert.Equal("40", run.Label("UI Root/UiActiveRule/Lb3"));
         Assert.Equal("1/1", run.Label("UI Root/UiActiveRule/ScrollView/Grid/2/Nub"));
-        run.Do("tap UI Root/UiActiveRule/Bt_Sell", "wait 1", "tap UI Root/UiAdvancedTip/Bt_Close", "wait 1");
+        run.Do("tap UI Root/UiActiveRule/Bt_Sell", "wait 1", "tap UI Root/UiAdvancedTip/Bt_Close",
+            "tap UI Root/UiActiveRule/Bt_Sell", "wait 1", "tap UI Root/UiAdvancedTip/Bt_Close", "wait 1");
         Assert.Equal(40, GameRun.Save.Diamond);
         Assert.Equal("40", run.Label(Diamonds));
         Assert.Equal(1, GameRun.Save.CurLandIndex);

@@ -78,8 +78,12 @@ public class PanelTests
         run.Do("wait 1");
         Assert.Equal(rowBuy.position - new Vector3(0.3f, 0, 0), GameObject.FindPath(Guide + "finger2").transform.position);
         Assert.NotEqual(UiGold.Self.Bt_Go.transform.position, rowBuy.position);
+        // Started again here, the guide goes on where it was: its 10 gold bars came once.
+        run.Do("pause");
+        run = new GameRun(run.PrefsPath).Do("wait 1", "tap " + Top + "CoinBg/Coin_jia", "wait 1");
         run.Do("tap UI Root/UiGoldInfo/ScrollView/Grid/0/Bt_Buy", "tap UI Root/UiGoldInfo/Bt_Use", "tap " + Guide + "Root7/Bt_Ok");
         Assert.Equal(5, PlayerPrefs.GetInt("CoinGuide"));
+        Assert.Equal(0, GameRun.Save.Gold);
 
         run = Played(Except("UpGradeGuide"));
         Unlock(run, 3);
@@ -99,7 +103,8 @@ public class PanelTests
         run.Do("tap UI Root/UiTravel/Bt_Go", "wait 1");
         Unlock(run, 6);
         Assert.Equal(1, PlayerPrefs.GetInt("NewLandGuide"));
-        run.Do("tap " + Top + "Table/Bt_Newland", "tap " + Top + "Table/Bt_Rule", "tap " + Guide + "Root9/Bt_Ok", "tap " + Guide + "Root9/Bt_Ok");
+        run.Do("pause");
+        run = new GameRun(run.PrefsPath).Do("wait 1", "tap " + Top + "Table/Bt_Newland", "tap " + Top + "Table/Bt_Rule", "tap " + Guide + "Root9/Bt_Ok", "tap " + Guide + "Root9/Bt_Ok");
         Assert.Equal(5, PlayerPrefs.GetInt("NewLandGuide"));
         Assert.Equal(4, GameRun.Save.CurLandIndex);
         Assert.False(run.Shown("UI Root/UiGuide"));
