@@ -547,16 +547,16 @@ public static class ConfigManager
         }
         // The elapsed time is measured again without the 600 second allowance or the cap. The ad,
         // flag resets and buff update below use this raw value.
-        long timet = ConfigManager.GetCurrentTimeUnix();
-        long timeleftt = long.Parse(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Leavetime);
-        int timeOfft = (int)(timet - timeleftt);
-        if (timeOfft > 10 * 60)
+        long rawTimenow = ConfigManager.GetCurrentTimeUnix();
+        long rawTimeleft = long.Parse(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Leavetime);
+        int rawTimeOff = (int)(rawTimenow - rawTimeleft);
+        if (rawTimeOff > 10 * 60)
         {
             AdMgr.Instance.ShowInterAd(1);
         }
 
         // 50 * 60 - 1 = 2999, so this fires from 3000 seconds away.
-        if (timeOfft > 50 * 60 - 1)
+        if (rawTimeOff > 50 * 60 - 1)
         {
             PlayerPrefs.SetInt("flypoint", 0);
             UiRolePanel.Self.ShowBtTurnAni();
@@ -571,17 +571,17 @@ public static class ConfigManager
             {
                 bufIsExit = true;
                 CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime =
-                     CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime + (timeOfft * 100);
+                     CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime + (rawTimeOff * 100);
             }
             else
             {
                 CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime =
-               CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime + (timeOfft * 100);
+               CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Buflist[i].HaveRunTime + (rawTimeOff * 100);
             }
 
         }
 
-        if (timeOfft > 60 * 60)
+        if (rawTimeOff > 60 * 60)
         {
             PlayerPrefs.SetInt("PlayTableIndex", 0);
             UiRolePanel.Self.ShowBtCashAni();
@@ -589,7 +589,7 @@ public static class ConfigManager
 
 
 
-        if (!bufIsExit && timeOfft > 6 * 60 * 60)
+        if (!bufIsExit && rawTimeOff > 6 * 60 * 60)
         {
             // Added only when no index-99 buff was seen and the player was away over 21600
             // seconds. 15 * 60 * 600 = 540000 hundredths, which is 5400 seconds.
@@ -623,7 +623,7 @@ public static class ConfigManager
         }
         // The time away is paid and run off now: a second call on the same return (focus and
         // pause both start one) finds no time away.
-        CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Leavetime = timet.ToString();
+        CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.Leavetime = rawTimenow.ToString();
         return offline;
     }
 
@@ -1023,23 +1023,23 @@ CurUseConfig.LandList[lastindex].land.Buflist[i].BufIndex == 97
             {
                 // 100 diamonds are taken without checking the balance, so Diamond can go negative.
                 UpdateDiamond(100, false);
-                BigInt lastAngelCoinNubbb = new BigInt(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub);
-                BigInt CurAngelCoinNubbb;
+                BigInt lastAngelCoinNub2 = new BigInt(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub);
+                BigInt CurAngelCoinNub;
                 if (isplaymv)
                 {
 
                     CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub = (lastAngelCoinNub + (lastAngel * 12 / 10)).SetToString();
 
-                    CurAngelCoinNubbb = new BigInt(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub);
+                    CurAngelCoinNub = new BigInt(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub);
                 }
                 else
                 {
 
                     CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub = (lastAngelCoinNub + (lastAngel)).SetToString();
 
-                    CurAngelCoinNubbb = new BigInt(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub);
+                    CurAngelCoinNub = new BigInt(CurUseConfig.LandList[CurUseConfig.CurLandIndex].land.AngelcoinNub);
                 }
-                UiUpAni.Self.SetShow(lastAngelCoinNubbb, CurAngelCoinNubbb, 2);
+                UiUpAni.Self.SetShow(lastAngelCoinNub2, CurAngelCoinNub, 2);
 
 
 
