@@ -148,14 +148,14 @@ public static class ConfigManager
     public static void InitFlyConfig()
     {
         FlyClinetConfig = new Dictionary<int, FlyItem>();
-        FlyConfig BuildConfig = new FlyConfig();
-        BuildConfig.Unserialized(ToolManager.Self.GetResourcesText(ConfigManager.FlyConfigPath + ConfigManager.languagepath));
-        for (int i = 0; i < BuildConfig.list.Count; i++)
+        FlyConfig flyConfig = new FlyConfig();
+        flyConfig.Unserialized(ToolManager.Self.GetResourcesText(ConfigManager.FlyConfigPath + ConfigManager.languagepath));
+        for (int i = 0; i < flyConfig.list.Count; i++)
         {
 
             // The table ID is the dictionary key, so a repeated ID throws ArgumentException. The
             // same holds for the other loaders keyed by ID or mainland_id.
-            FlyClinetConfig.Add(BuildConfig.list[i].ID, BuildConfig.list[i]);
+            FlyClinetConfig.Add(flyConfig.list[i].ID, flyConfig.list[i]);
         }
     }
 
@@ -163,12 +163,12 @@ public static class ConfigManager
     public static void InitLanguageConfig()
     {
         ClinetLanguageConfig = new Dictionary<int, LanguageItem>();
-        LanguageConfig BuildConfig = new LanguageConfig();
-        BuildConfig.Unserialized(ToolManager.Self.GetResourcesText(ConfigManager.LanguageConfigPath + ConfigManager.languagepath));
-        for (int i = 0; i < BuildConfig.list.Count; i++)
+        LanguageConfig languageConfig = new LanguageConfig();
+        languageConfig.Unserialized(ToolManager.Self.GetResourcesText(ConfigManager.LanguageConfigPath + ConfigManager.languagepath));
+        for (int i = 0; i < languageConfig.list.Count; i++)
         {
 
-            ClinetLanguageConfig.Add(BuildConfig.list[i].ID, BuildConfig.list[i]);
+            ClinetLanguageConfig.Add(languageConfig.list[i].ID, languageConfig.list[i]);
         }
     }
 
@@ -274,12 +274,12 @@ public static class ConfigManager
     public static void InitTravelConfig()
     {
         TraveClinetConfig = new Dictionary<int, TravelConfigItem>();
-        TravelConfig BuildConfig = new TravelConfig();
-        BuildConfig.Unserialized(ToolManager.Self.GetResourcesText(ConfigManager.TravelPath + ConfigManager.languagepath));
-        for (int i = 0; i < BuildConfig.list.Count; i++)
+        TravelConfig travelConfig = new TravelConfig();
+        travelConfig.Unserialized(ToolManager.Self.GetResourcesText(ConfigManager.TravelPath + ConfigManager.languagepath));
+        for (int i = 0; i < travelConfig.list.Count; i++)
         {
 
-            TraveClinetConfig.Add(BuildConfig.list[i].mainland_id, BuildConfig.list[i]);
+            TraveClinetConfig.Add(travelConfig.list[i].mainland_id, travelConfig.list[i]);
         }
 
     }
