@@ -1156,11 +1156,11 @@ CurUseConfig.LandList[lastindex].land.Buflist[i].BufIndex == 97
                                 // int, or int.Parse throws.
                                 str = "-1#0";
                             }
-                            string[] str1 = str.Split('#');
+                            string[] boughtIds = str.Split('#');
                             bool useupbtn = false;
-                            for (int i = 0; i < str1.Length; i++)
+                            for (int i = 0; i < boughtIds.Length; i++)
                             {
-                                if (int.Parse(str1[i]) == 1)
+                                if (int.Parse(boughtIds[i]) == 1)
                                 {
                                     useupbtn = true;
                                     break;
