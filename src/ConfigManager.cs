@@ -629,9 +629,9 @@ public static class ConfigManager
 
     /// <summary>
     /// Offline pay for costtime seconds. profit already holds every type 3 boost, so one type 3
-    /// buff (the last in the list) pays the period: sb is its remaining time in seconds, never
-    /// below 0. For example, costtime 1000 and sb 400 give 400 * profit + 600 * profit /
-    /// BufUpClinet.
+    /// buff (the last in the list) pays the period: bufTimeLeft is its remaining time in seconds,
+    /// never below 0. For example, costtime 1000 and bufTimeLeft 400 give 400 * profit + 600 *
+    /// profit / BufUpClinet.
     /// </summary>
     public static BigInt GetOfflineEarningsMath(int costtime, bool cancosttime = false)
     {
@@ -645,16 +645,16 @@ public static class ConfigManager
             if (CurLandConfig.land.Buflist[i].type == 3 && !ishave)
             {
                 ishave = true;
-                int sb = (CurLandConfig.land.Buflist[i].TotalTime - CurLandConfig.land.Buflist[i].HaveRunTime) / 100;
-                if (sb < 0)
+                int bufTimeLeft = (CurLandConfig.land.Buflist[i].TotalTime - CurLandConfig.land.Buflist[i].HaveRunTime) / 100;
+                if (bufTimeLeft < 0)
                 {
-                    sb = 0;
+                    bufTimeLeft = 0;
 
                 }
-                if (costtime > sb)
+                if (costtime > bufTimeLeft)
                 {
-                    offline += sb * profit;
-                    offline += (costtime - sb) * profit / CurLandConfig.land.Buflist[i].BufUpClinet;
+                    offline += bufTimeLeft * profit;
+                    offline += (costtime - bufTimeLeft) * profit / CurLandConfig.land.Buflist[i].BufUpClinet;
                 }
                 else
                 {
