@@ -93,8 +93,7 @@ public class BigInt
     /// </summary>
     public string SetToString()
     {
-        string s=parget+"#"+unit;
-        return s;
+        return parget+"#"+unit;
     }
 
 

@@ -863,10 +863,8 @@ CurUseConfig.LandList[lastindex].land.Buflist[i].BufIndex == 97
     /// </summary>
     public static long GetCurrentTimeUnix()
     {
-        TimeSpan CurTime = DateTime.Now - TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        long time = (long)CurTime.TotalSeconds;
-
-        return time;
+        TimeSpan CurTime = DateTime.Now - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        return (long)CurTime.TotalSeconds;
     }
 
     public static string ChangeUnit(BigInt val)
