@@ -275,25 +275,25 @@ public class BigInt
         bigInt2=new BigInt(bigInt2.parget,bigInt2.unit);
         if(bigInt1.ToString().Length>4)
         {
-            int temp=0;
+            int cutDigits=0;
             // Cuts the mantissa to four digits so that the product stays within int: 9999*9999 =
             // 99980001.
             while(bigInt1.Parget.ToString().Length>4)
             {
-                temp++;
+                cutDigits++;
                 bigInt1.Parget=bigInt1.Parget/10;
             }
-            bigInt1.unit=bigInt1.unit+temp;
+            bigInt1.unit=bigInt1.unit+cutDigits;
         }
         if(bigInt2.ToString().Length>4)
         {
-            int temp=0;
+            int cutDigits=0;
             while(bigInt2.Parget.ToString().Length>4)
             {
-                temp++;
+                cutDigits++;
                 bigInt2.Parget=bigInt2.Parget/10;
             }
-            bigInt2.unit=bigInt2.unit+temp;
+            bigInt2.unit=bigInt2.unit+cutDigits;
         }
         // Renormalises to an eight-digit mantissa, first by pulling exponent in, then by pushing
         // surplus digits out.
@@ -324,23 +324,23 @@ public class BigInt
         bigInt2=new BigInt(bigInt2.parget,bigInt2.unit);
         if(bigInt1.ToString().Length>4)
         {
-            int temp=0;
+            int cutDigits=0;
             while(bigInt1.Parget.ToString().Length>4)
             {
-                temp++;
+                cutDigits++;
                 bigInt1.Parget=bigInt1.Parget/10;
             }
-            bigInt1.unit=bigInt1.unit+temp;
+            bigInt1.unit=bigInt1.unit+cutDigits;
         }
         if(bigInt2.ToString().Length>4)
         {
-            int temp=0;
+            int cutDigits=0;
             while(bigInt2.Parget.ToString().Length>4)
             {
-                temp++;
+                cutDigits++;
                 bigInt2.Parget=bigInt2.Parget/10;
             }
-            bigInt2.unit=bigInt2.unit+temp;
+            bigInt2.unit=bigInt2.unit+cutDigits;
         }
         int tempPanget=bigInt1.Parget*bigInt2.Parget;
         int tempUnit=bigInt1.unit+bigInt2.unit;
@@ -369,23 +369,23 @@ public class BigInt
         bigInt1=new BigInt(bigInt1.parget,bigInt1.unit);
         if(bigInt1.ToString().Length>4)
         {
-            int temp=0;
+            int cutDigits=0;
             while(bigInt1.Parget.ToString().Length>4)
             {
-                temp++;
+                cutDigits++;
                 bigInt1.Parget=bigInt1.Parget/10;
             }
-            bigInt1.unit=bigInt1.unit+temp;
+            bigInt1.unit=bigInt1.unit+cutDigits;
         }
         if(bigInt2.ToString().Length>4)
         {
-            int temp=0;
+            int cutDigits=0;
             while(bigInt2.Parget.ToString().Length>4)
             {
-                temp++;
+                cutDigits++;
                 bigInt2.Parget=bigInt2.Parget/10;
             }
-            bigInt2.unit=bigInt2.unit+temp;
+            bigInt2.unit=bigInt2.unit+cutDigits;
         }
         int tempPanget=bigInt1.Parget*bigInt2.Parget;
         int tempUnit=bigInt1.unit+bigInt2.unit;
