@@ -99,17 +99,16 @@ public class GameIe : MonoBehaviour
                 }
             }
             LandConfig curland = ConfigManager.GetCurUseLand().land;
-            int counta = curland.Buflist.Count;
             // Iterates backwards so RemoveAt(i) does not skip the next buff.
-            for (int i = counta - 1;i>=0;i--)
+            for (int i = curland.Buflist.Count - 1;i>=0;i--)
             {
                 // Times advance 10 units per 0.1 s tick, so TotalTime is in hundredths of a
                 // second: 3000 means 30 seconds.
                 curland.Buflist[i].HaveRunTime= curland.Buflist[i].HaveRunTime+10;
                  // Progress fraction for the slider; for example 1500 / 3000 = 0.5.
-                 float ox = (float)curland.Buflist[i].HaveRunTime / (float)(curland.Buflist[i].TotalTime * 1.0f);
+                 float progress = (float)curland.Buflist[i].HaveRunTime / curland.Buflist[i].TotalTime;
                 int havecd = curland.Buflist[i].TotalTime - curland.Buflist[i].HaveRunTime;
-                GameManager.Self.UpdateBuffer(curland.Buflist[i].BufIndex, ox, havecd); 
+                GameManager.Self.UpdateBuffer(curland.Buflist[i].BufIndex, progress, havecd); 
                 if (curland.Buflist[i].HaveRunTime >= curland.Buflist[i].TotalTime)
                 {
                     if (curland.Buflist[i].BufIndex == 99)
@@ -161,9 +160,9 @@ public class GameIe : MonoBehaviour
                     }
                 }
                 CurRuleList[i].HaveRunTime += 10;
-                float ox = (float)CurRuleList[i].HaveRunTime / (float)totaltime;
-                // A cycle at the 30 floor is reported as ok to the earnings callback.
-                bool ok = totaltime <= 30 ? true : false;
+                float progress = (float)CurRuleList[i].HaveRunTime / totaltime;
+                // A cycle at the 30 floor is reported as issofast to the earnings callback.
+                bool issofast = totaltime <= 30;
                 int buildid= CurRuleList[i].BuildId;
                 int havecd = totaltime - CurRuleList[i].HaveRunTime;
                 if (CurRuleList[i].HaveRunTime >= totaltime)
@@ -173,7 +172,7 @@ public class GameIe : MonoBehaviour
                     CurRuleList.RemoveAt(i);
                     i--;
                 }
-                GameManager.Self.UpdateBuildEarnType(buildid, ox, ok, havecd);
+                GameManager.Self.UpdateBuildEarnType(buildid, progress, issofast, havecd);
             }
 
                 time += 1;
