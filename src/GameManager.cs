@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour
             UiGuide.Self.SetAngelGuide();
         }
         SoundHelper.Self.PlaySound("bg", 1, 1f);
-        StartCoroutine(Test());
+        StartCoroutine(OfflineEarnings());
     }
     public void OnGUI()
     {
@@ -231,7 +231,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                StartCoroutine(Test());
+                StartCoroutine(OfflineEarnings());
             }
         }
     }
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
         {
             if(focus)
             {
-                StartCoroutine(Test());
+                StartCoroutine(OfflineEarnings());
             }
             else
             {
@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
             }
         }
     }
-    private IEnumerator Test()
+    private IEnumerator OfflineEarnings()
     {
         // Waits one frame before computing offline earnings.
         yield return 1;
