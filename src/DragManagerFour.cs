@@ -12,7 +12,7 @@ public class DragManagerFour : MonoBehaviour
     private bool isani;
     private float offesty;
     private Vector3 LastMousePos = Vector3.zero;
-    private int Draggragle = 1;
+    private int DragDivisor = 1;
 
 
     // Use this for initialization
@@ -56,8 +56,8 @@ public class DragManagerFour : MonoBehaviour
                     Vector3 WorldNowMousePos = Camera.main.ScreenToWorldPoint(NowMousePos);
                     offesty = WorldNowMousePos.y - WorldLastMousePos.y;
 
-                    // Draggragle is 1, so this division leaves the delta unchanged.
-                    offesty = offesty / Draggragle;
+                    // DragDivisor is 1, so this division leaves the delta unchanged.
+                    offesty = offesty / DragDivisor;
 
                     // Deltas within ±0.005 world units are dropped without updating LastMousePos,
                     // so slow movement accumulates until it crosses the threshold.
