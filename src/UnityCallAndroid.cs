@@ -43,13 +43,13 @@ public class UnityCallAndroid
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <param name="javaClassName">类名</param>
-    /// <param name="methodName">变量名称</param>
+    /// <param name="fieldName">变量名称</param>
     /// <returns>返回变量的值</returns>
-    public static T GetStaticVariable<T>(string javaClassName, string methodName)
+    public static T GetStaticVariable<T>(string javaClassName, string fieldName)
     {
         using (AndroidJavaClass clazz = new AndroidJavaClass(javaClassName))
         {
-            return clazz.GetStatic<T>(methodName);
+            return clazz.GetStatic<T>(fieldName);
         }
     }
 }
