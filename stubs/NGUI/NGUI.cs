@@ -52,8 +52,8 @@ public class UISlider : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    /// <summary>Lays the active children out in a column, in their order.</summary>
     public float cellHeight = 100f;
+    /// <summary>Lays the active children out in a column, in their order.</summary>
     public void Reposition()
     {
         int i = 0;
