@@ -217,7 +217,7 @@ namespace DG.Tweening
 
         public static Tweener DOMoveY(this Transform tr, float end, float duration)
         {
-            return Tweener.Make(tr.gameObject, () => tr.position.y, y => tr.position = new Vector3(tr.position.x, y, tr.position.z), end, duration, ShortcutExtensions.Lerp);
+            return Tweener.Make(tr.gameObject, () => tr.position.y, y => tr.position = new Vector3(tr.position.x, y, tr.position.z), end, duration, Lerp);
         }
 
         public static Tweener DOLocalMove(this Transform tr, Vector3 end, float duration, bool snapping = false)
@@ -227,12 +227,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform tr, float end, float duration)
         {
-            return Tweener.Make(tr.gameObject, () => tr.localPosition.x, x => tr.localPosition = new Vector3(x, tr.localPosition.y, tr.localPosition.z), end, duration, ShortcutExtensions.Lerp);
+            return Tweener.Make(tr.gameObject, () => tr.localPosition.x, x => tr.localPosition = new Vector3(x, tr.localPosition.y, tr.localPosition.z), end, duration, Lerp);
         }
 
         public static Tweener DOLocalMoveY(this Transform tr, float end, float duration)
         {
-            return Tweener.Make(tr.gameObject, () => tr.localPosition.y, y => tr.localPosition = new Vector3(tr.localPosition.x, y, tr.localPosition.z), end, duration, ShortcutExtensions.Lerp);
+            return Tweener.Make(tr.gameObject, () => tr.localPosition.y, y => tr.localPosition = new Vector3(tr.localPosition.x, y, tr.localPosition.z), end, duration, Lerp);
         }
 
         /// <summary>Turns to the end angles; FastBeyond360 turns the whole way given (360 is a full turn).</summary>
@@ -249,7 +249,7 @@ namespace DG.Tweening
         /// <summary>Moves along the waypoints; CatmullRom curves through them.</summary>
         public static Tweener DOPath(this Transform tr, Vector3[] path, float duration, PathType pathType = PathType.Linear)
         {
-            return Tweener.Make(tr.gameObject, () => 0f, t => tr.position = PathPoint(path, t, pathType), 1f, duration, ShortcutExtensions.Lerp);
+            return Tweener.Make(tr.gameObject, () => 0f, t => tr.position = PathPoint(path, t, pathType), 1f, duration, Lerp);
         }
 
         private static Vector3 PathPoint(Vector3[] p, float t, PathType type)
@@ -270,7 +270,7 @@ namespace DG.Tweening
             {
                 float k = (float)Math.Sin(t * vibrato * Math.PI) * strength * (1 - t);
                 tr.localScale = start + new Vector3(k, k, k);
-            }, 1f, duration, ShortcutExtensions.Lerp);
+            }, 1f, duration, Lerp);
         }
     }
 }
