@@ -12,7 +12,7 @@ public class UiTip : ItemBase
     public static string UiName = "UiManager/UiTip";
     private static UiTip self;
 
-    TipItem tmp;
+    TipItem template;
 
     /// <summary>
     /// Pool of tip items; an item with isplay false is free to reuse.
@@ -27,8 +27,8 @@ public class UiTip : ItemBase
     {
         InitTrans(transform);
         list = new List<TipItem>();
-        tmp = new TipItem(transform.Find("Item"));
-        tmp.Hide();
+        template = new TipItem(transform.Find("Item"));
+        template.Hide();
         Father.transform.localScale = new Vector3(GameManager.Self.XCoefficient, GameManager.Self.YCoefficient, GameManager.Self.ZCoefficient);
         Hide();
     }
@@ -61,22 +61,22 @@ public class UiTip : ItemBase
 
     public void SetShow(string text)
     {
-        bool nofind = false;
-        // Despite its name, nofind is true when a free item was found and reused.
+        bool found = false;
+        // found is true when a free item was found and reused.
         for (int i = 0; i < list.Count; i++)
         {
             if (!list[i].isplay)
             {
                 list[i].SetShow(text);
-                nofind = true;
+                found = true;
                 break;
             }
         }
-        if (!nofind)
+        if (!found)
         {
             // Clones the hidden template under the same parent and names it after its index in the
             // pool.
-            TipItem newtips = new TipItem(ToolManager.Self.CloneObj(tmp.Father.gameObject, tmp.Father.transform.parent).transform);
+            TipItem newtips = new TipItem(ToolManager.Self.CloneObj(template.Father.gameObject, template.Father.transform.parent).transform);
             list.Add(newtips);
             newtips.Father.name = (list.Count - 1).ToString();
             newtips.SetShow(text);
