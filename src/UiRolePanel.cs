@@ -713,8 +713,7 @@ public class UiRolePanel : ItemBase
         int ruleindex = 0;
         if (PlayerPrefs.HasKey("RuleIndex" + landindex))
         {
-            int n = PlayerPrefs.GetInt("RuleIndex" + landindex);
-            ruleindex = n;
+            ruleindex = PlayerPrefs.GetInt("RuleIndex" + landindex);
         }
         List<RuleItem> rulelistmy = new List<RuleItem>();
         for (int i = 0; i < rlist.Count; i++)
@@ -786,23 +785,23 @@ public class UiRolePanel : ItemBase
                 // building must exist with Lv at least that level. Only the first building with
                 // the id counts.
                 string[] Configuration = rulelistmy[i].Configuration.Split('_');
-                string[] array1 = new string[Configuration.Length];
-                string[] array2 = new string[Configuration.Length];
+                string[] buildids = new string[Configuration.Length];
+                string[] needlvs = new string[Configuration.Length];
                 for (int j = 0; j < Configuration.Length; j++)
                 {
-                    string[] array = Configuration[j].Split('#');
-                    array1[j] = array[0];
-                    // Every segment needs a '#', or array[1] is out of range.
-                    array2[j] = array[1];
+                    string[] pair = Configuration[j].Split('#');
+                    buildids[j] = pair[0];
+                    // Every segment needs a '#', or pair[1] is out of range.
+                    needlvs[j] = pair[1];
                 }
                 int findnub = 0;
                 for (int j = 0; j < Configuration.Length; j++)
                 {
                     for (int k = 0; k < ConfigManager.CurUseConfig.LandList[landindex].list.Count; k++)
                     {
-                        if (ConfigManager.CurUseConfig.LandList[landindex].list[k].BuildId == int.Parse(array1[j]))
+                        if (ConfigManager.CurUseConfig.LandList[landindex].list[k].BuildId == int.Parse(buildids[j]))
                         {
-                            if (ConfigManager.CurUseConfig.LandList[landindex].list[k].Lv >= int.Parse(array2[j]))
+                            if (ConfigManager.CurUseConfig.LandList[landindex].list[k].Lv >= int.Parse(needlvs[j]))
                             {
                                 findnub++;
                             }
