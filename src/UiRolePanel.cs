@@ -1324,16 +1324,16 @@ public class UiRolePanel : ItemBase
         }
         else if (ConfigManager.CurUseConfig.CurLandIndex == 2)
         {
-            bool iscontainland2 = false;
+            bool iscontainland3 = false;
             foreach (var item in ConfigManager.CurUseConfig.LandList)
             {
                 if (item.Value.land.MainLandId == 3)
                 {
-                    iscontainland2 = true;
+                    iscontainland3 = true;
                     break;
                 }
             }
-            if (!iscontainland2 && new BigInt(ConfigManager.CurUseConfig.LandCoinList[2].Landmoney.BuildCoin) > new BigInt(ConfigManager.ClinetLanguageConfig[228].describe))
+            if (!iscontainland3 && new BigInt(ConfigManager.CurUseConfig.LandCoinList[2].Landmoney.BuildCoin) > new BigInt(ConfigManager.ClinetLanguageConfig[228].describe))
             {
                 redTravel.SetActive(true);
             }
@@ -1561,13 +1561,13 @@ public class UiRolePanel : ItemBase
         }
         // The multiplier shown on the double-cash button is stored per land and defaults to 2,
         // displayed as "x2".
-        int ishave = 2;
+        int multiplier = 2;
         if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
         {
-            ishave = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
+            multiplier = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
         }
-        LbAdvBtNubLb1.text = "x" + ishave;
-        Self.LbAdvBtNubLb2.text = "x" + ishave;
+        LbAdvBtNubLb1.text = "x" + multiplier;
+        Self.LbAdvBtNubLb2.text = "x" + multiplier;
 
         int Timebag1index = 2;
         if (PlayerPrefs.HasKey("Timebag1index"))
