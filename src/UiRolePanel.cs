@@ -1733,10 +1733,9 @@ public class UiRolePanel : ItemBase
             }
             bool isvideoad = false;
             // The same generator draws again, so the choice does not follow the prize drawn above.
-            System.Random rd2 = rd;
-            // rd2.Next(95, 101) gives 95 to 100, so the video path is taken with 5/6 odds and the
+            // rd.Next(95, 101) gives 95 to 100, so the video path is taken with 5/6 odds and the
             // direct grant with 1/6.
-            if (rd2.Next(95, 101) < 100)
+            if (rd.Next(95, 101) < 100)
             {
                 isvideoad = true;
             }
