@@ -1281,14 +1281,12 @@ public class UiRolePanel : ItemBase
 
     private void UpdateDimas()
     {
-        int val = ConfigManager.CurUseConfig.Diamond;
-        LbDimMoney.text = val.ToString();
+        LbDimMoney.text = ConfigManager.CurUseConfig.Diamond.ToString();
     }
 
     private void UpdateGold()
     {
-        int val = ConfigManager.CurUseConfig.Gold;
-        LbCoinMoney.text = val.ToString();
+        LbCoinMoney.text = ConfigManager.CurUseConfig.Gold.ToString();
     }
 
     private void UpdateBuildCoin()
