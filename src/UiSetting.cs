@@ -82,8 +82,8 @@ public class UiSetting : ItemBase
 	/// </summary>
 	void OnChange()
 	{
-		string c = ListLanguage.value;
-		if (val==c)
+		string chosen = ListLanguage.value;
+		if (val==chosen)
 		{
 			return;
 		}
@@ -95,11 +95,11 @@ public class UiSetting : ItemBase
 
 		// Starts at 1, so text that matches neither entry becomes language 1.
 		int lanindex=1;
-		if (c==ConfigManager.ClinetLanguageConfig[179].describe)
+		if (chosen==ConfigManager.ClinetLanguageConfig[179].describe)
 		{
 			lanindex=1;
 		}
-		else if (c==ConfigManager.ClinetLanguageConfig[180].describe)
+		else if (chosen==ConfigManager.ClinetLanguageConfig[180].describe)
 		{
 			lanindex = 2;
 		}
@@ -187,12 +187,12 @@ public class UiSetting : ItemBase
 		ListLanguage.items.Add(ConfigManager.ClinetLanguageConfig[180].describe);
 		// With no saved key, the default is language 1. Any other stored number leaves the popup
 		// value as it was.
-		int toLandStr = 1; if (PlayerPrefs.HasKey("languagekey")) { toLandStr = PlayerPrefs.GetInt("languagekey"); }
-		if (toLandStr == 1)
+		int lanindex = 1; if (PlayerPrefs.HasKey("languagekey")) { lanindex = PlayerPrefs.GetInt("languagekey"); }
+		if (lanindex == 1)
 		{
 			ListLanguage.value = ConfigManager.ClinetLanguageConfig[179].describe;
 		}
-		if (toLandStr == 2)
+		if (lanindex == 2)
 		{
 			ListLanguage.value = ConfigManager.ClinetLanguageConfig[180].describe;
 		}
@@ -229,8 +229,8 @@ public class UiSetting : ItemBase
 
 		if (PlayerPrefs.HasKey("MusicSwitch") == true)
 		{
-			int soundvalue = PlayerPrefs.GetInt("MusicSwitch");
-			if (soundvalue == 0)
+			int musicvalue = PlayerPrefs.GetInt("MusicSwitch");
+			if (musicvalue == 0)
 			{
 				Music_On.SetActive(true);
 				Music_Off.SetActive(false);
