@@ -25,9 +25,9 @@ public class UiUnlocks : ItemBase
         list.Add(new UnlocksItem(cloneItem.transform));
         for (int i = 1; i < 10; i++)
         {
-            GameObject obj = ToolManager.Self.CloneObj(cloneItem, cloneItem.transform.parent);
-            obj.name = i.ToString();
-            list.Add(new UnlocksItem(obj.transform));
+            GameObject clone = ToolManager.Self.CloneObj(cloneItem, cloneItem.transform.parent);
+            clone.name = i.ToString();
+            list.Add(new UnlocksItem(clone.transform));
         }
         Father.transform.localScale = new Vector3(GameManager.Self.XBigCoefficient, GameManager.Self.YBigCoefficient, GameManager.Self.ZBigCoefficient);
         base.Hide();
