@@ -90,23 +90,23 @@ public class UiUpgrade : ItemBase
 				}
 				else if (Curconfig.additiontype == 3)
 				{
-					int num = 0;
-					while (num < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list.Count)
+					int index = 0;
+					while (index < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list.Count)
 					{
-						if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[num].BuildId == Curconfig.build)
+						if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[index].BuildId == Curconfig.build)
 						{
-							ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[num].UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[num].UnlockingPrice + Curconfig.costnumber;
+							ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[index].UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[index].UnlockingPrice + Curconfig.costnumber;
 							break;
 						}
-						num++;
+						index++;
 					}
 					GameManager.Self.UpdateAllBuildEarn();
 				}
 				if (PlayerPrefs.HasKey("UpGradeConfigIndex"))
 				{
-					string text = PlayerPrefs.GetString("UpGradeConfigIndex");
-					text = text + "#" + Curconfig.id;
-					PlayerPrefs.SetString("UpGradeConfigIndex", text);
+					string savedIds = PlayerPrefs.GetString("UpGradeConfigIndex");
+					savedIds = savedIds + "#" + Curconfig.id;
+					PlayerPrefs.SetString("UpGradeConfigIndex", savedIds);
 				}
 				else
 				{
@@ -144,23 +144,23 @@ public class UiUpgrade : ItemBase
 				}
 				else if (Curconfig.additiontype == 3)
 				{
-					int num2 = 0;
-					while (num2 < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list.Count)
+					int index = 0;
+					while (index < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list.Count)
 					{
-						if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[num2].BuildId == Curconfig.build)
+						if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[index].BuildId == Curconfig.build)
 						{
-							ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[num2].UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[num2].UnlockingPrice + Curconfig.costnumber;
+							ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[index].UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].list[index].UnlockingPrice + Curconfig.costnumber;
 							break;
 						}
-						num2++;
+						index++;
 					}
 					GameManager.Self.UpdateAllBuildEarn();
 				}
 				if (PlayerPrefs.HasKey("UpGradeAngelConfigIndex"))
 				{
-					string text2 = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
-					text2 = text2 + "#" + Curconfig.id;
-					PlayerPrefs.SetString("UpGradeAngelConfigIndex", text2);
+					string savedIds = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
+					savedIds = savedIds + "#" + Curconfig.id;
+					PlayerPrefs.SetString("UpGradeAngelConfigIndex", savedIds);
 				}
 				else
 				{
@@ -182,12 +182,12 @@ public class UiUpgrade : ItemBase
 			{
 				Money.spriteName = "icon_mainland_" + ConfigManager.CurUseConfig.CurLandIndex;
 				BigInt curLandBuildCoin = ConfigManager.GetCurLandBuildCoin();
-				BigInt num = new BigInt(item.coinnumber);
+				BigInt price = new BigInt(item.coinnumber);
 				LbHave.text = curLandBuildCoin.GetUnitText();
-				LbNeed.text = num.GetUnitText();
+				LbNeed.text = price.GetUnitText();
 				// An item counts as buyable only when the balance covers the price and the
 				// building's switch is on. Buyable items are also queued for the auto-buy.
-				if (curLandBuildCoin >= num && ConfigManager.GetCurUseBuildConfigSwitch(item.build))
+				if (curLandBuildCoin >= price && ConfigManager.GetCurUseBuildConfigSwitch(item.build))
 				{
 					UiUpgrade.self.CurIndexlist.Add(item);
 					// Turning the object off and back on runs the widget's OnDisable and OnEnable
@@ -207,10 +207,10 @@ public class UiUpgrade : ItemBase
 			{
 				Money.spriteName = "icon_angel";
 				BigInt curLandAngle = ConfigManager.GetCurLandAngle();
-				BigInt num2 = new BigInt(item.coinnumber);
+				BigInt price = new BigInt(item.coinnumber);
 				LbHave.text = curLandAngle.GetUnitText();
-				LbNeed.text = num2.GetUnitText();
-				if (curLandAngle >= num2 && ConfigManager.GetCurUseBuildConfigSwitch(item.build))
+				LbNeed.text = price.GetUnitText();
+				if (curLandAngle >= price && ConfigManager.GetCurUseBuildConfigSwitch(item.build))
 				{
 					UiUpgrade.self.CurIndexlist.Add(item);
 					Bt_CanBuy.SetActive(value: true);
@@ -345,8 +345,8 @@ public class UiUpgrade : ItemBase
 			if (CurIndexlist[i].type == 1)
 			{
 				BigInt curLandBuildCoin = ConfigManager.GetCurLandBuildCoin();
-				BigInt num = new BigInt(CurIndexlist[i].coinnumber);
-				if (curLandBuildCoin >= num)
+				BigInt price = new BigInt(CurIndexlist[i].coinnumber);
+				if (curLandBuildCoin >= price)
 				{
 					UiRolePanel.Self.CurUpGradeIndex--;
 					ConfigManager.UpdateCurLandBuildCoin(new BigInt(CurIndexlist[i].coinnumber), addoruse: false);
@@ -380,9 +380,9 @@ public class UiUpgrade : ItemBase
 				// are appended to the saved list.
 				if (PlayerPrefs.HasKey("UpGradeConfigIndex"))
 				{
-					string text = PlayerPrefs.GetString("UpGradeConfigIndex");
-					text = text + "#" + CurIndexlist[i].id;
-					PlayerPrefs.SetString("UpGradeConfigIndex", text);
+					string savedIds = PlayerPrefs.GetString("UpGradeConfigIndex");
+					savedIds = savedIds + "#" + CurIndexlist[i].id;
+					PlayerPrefs.SetString("UpGradeConfigIndex", savedIds);
 				}
 				else
 				{
@@ -392,8 +392,8 @@ public class UiUpgrade : ItemBase
 			else
 			{
 				BigInt curLandAngle = ConfigManager.GetCurLandAngle();
-				BigInt num2 = new BigInt(CurIndexlist[i].coinnumber);
-				if (curLandAngle >= num2)
+				BigInt price = new BigInt(CurIndexlist[i].coinnumber);
+				if (curLandAngle >= price)
 				{
 					UiRolePanel.Self.CurAngelIndex--;
 					ConfigManager.UpdateAngle(new BigInt(CurIndexlist[i].coinnumber), addoruse: false);
@@ -425,9 +425,9 @@ public class UiUpgrade : ItemBase
 				}
 				if (PlayerPrefs.HasKey("UpGradeAngelConfigIndex"))
 				{
-					string text2 = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
-					text2 = text2 + "#" + CurIndexlist[i].id;
-					PlayerPrefs.SetString("UpGradeAngelConfigIndex", text2);
+					string savedIds = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
+					savedIds = savedIds + "#" + CurIndexlist[i].id;
+					PlayerPrefs.SetString("UpGradeAngelConfigIndex", savedIds);
 				}
 				else
 				{
@@ -572,43 +572,43 @@ public class UiUpgrade : ItemBase
 			// Resets the counter that ClickBuy and ClickAuto decrement to the count of affordable
 			// items that SetUpgradeAndAngelNub last computed.
 			UiRolePanel.Self.CurUpGradeIndex = UiRolePanel.Self.NeedUpGradeIndex;
-			string text;
+			string savedIds;
 			if (PlayerPrefs.HasKey("UpGradeConfigIndex"))
 			{
-				text = PlayerPrefs.GetString("UpGradeConfigIndex");
+				savedIds = PlayerPrefs.GetString("UpGradeConfigIndex");
 			}
 			else
 			{
-				text = "-1#0";
+				savedIds = "-1#0";
 			}
 			// The saved value is "-1#id#id…", so Split gives one token per bought id plus the
 			// leading -1. With no saved key, ids -1 and 0 count as already recorded. int.Parse
 			// throws on any token that is not an integer.
-			string[] array = text.Split('#');
-			Dictionary<int, int> dictionary = new Dictionary<int, int>();
-			for (int j = 0; j < array.Length; j++)
+			string[] ids = savedIds.Split('#');
+			Dictionary<int, int> boughtIds = new Dictionary<int, int>();
+			for (int j = 0; j < ids.Length; j++)
 			{
 				// Repeated ids in the saved string are skipped here, because Dictionary.Add throws
 				// on a key it already has.
-				if (!dictionary.ContainsKey(int.Parse(array[j])))
+				if (!boughtIds.ContainsKey(int.Parse(ids[j])))
 				{
-					dictionary.Add(int.Parse(array[j]), 0);
+					boughtIds.Add(int.Parse(ids[j]), 0);
 				}
 			}
-			int num = 0;
+			int shown = 0;
 			// Upgrades are listed in config order, skipping recorded ids. At most ten are shown
 			// because CurList holds exactly ten slots. For example, if ids 1 and 2 are recorded,
 			// the first ten other entries fill slots 0 to 9.
 			for (int k = 0; k < ConfigManager.UpGradeConfig.list.Count; k++)
 			{
-				if (!dictionary.ContainsKey(ConfigManager.UpGradeConfig.list[k].id))
+				if (!boughtIds.ContainsKey(ConfigManager.UpGradeConfig.list[k].id))
 				{
-					CurList[num].SetShow(ConfigManager.UpGradeConfig.list[k]);
-					num++;
+					CurList[shown].SetShow(ConfigManager.UpGradeConfig.list[k]);
+					shown++;
 				}
 				// This check runs after the increment, so the loop stops as soon as slot 9 is
-				// filled and CurList[num] never goes past index 9.
-				if (num == 10)
+				// filled and CurList[shown] never goes past index 9.
+				if (shown == 10)
 				{
 					break;
 				}
@@ -622,33 +622,33 @@ public class UiUpgrade : ItemBase
 			Bt_Upgrade.SetActive(value: false);
 			UiRolePanel.Self.CurAngelIndex = UiRolePanel.Self.NeedAngelIndex;
 			UiRolePanel.Self.CurUpGradeIndex = UiRolePanel.Self.NeedUpGradeIndex;
-			string text2;
+			string savedAngelIds;
 			if (PlayerPrefs.HasKey("UpGradeAngelConfigIndex"))
 			{
-				text2 = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
+				savedAngelIds = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
 			}
 			else
 			{
-				text2 = "-1#0";
+				savedAngelIds = "-1#0";
 			}
-			string[] array2 = text2.Split('#');
-			Dictionary<int, int> dictionary2 = new Dictionary<int, int>();
-			for (int l = 0; l < array2.Length; l++)
+			string[] angelIds = savedAngelIds.Split('#');
+			Dictionary<int, int> boughtAngelIds = new Dictionary<int, int>();
+			for (int l = 0; l < angelIds.Length; l++)
 			{
-				if (!dictionary2.ContainsKey(int.Parse(array2[l])))
+				if (!boughtAngelIds.ContainsKey(int.Parse(angelIds[l])))
 				{
-					dictionary2.Add(int.Parse(array2[l]), 0);
+					boughtAngelIds.Add(int.Parse(angelIds[l]), 0);
 				}
 			}
-			int num2 = 0;
+			int angelShown = 0;
 			for (int m = 0; m < ConfigManager.UpGradeAngelConfig.list.Count; m++)
 			{
-				if (!dictionary2.ContainsKey(ConfigManager.UpGradeAngelConfig.list[m].id))
+				if (!boughtAngelIds.ContainsKey(ConfigManager.UpGradeAngelConfig.list[m].id))
 				{
-					CurList[num2].SetShow(ConfigManager.UpGradeAngelConfig.list[m]);
-					num2++;
+					CurList[angelShown].SetShow(ConfigManager.UpGradeAngelConfig.list[m]);
+					angelShown++;
 				}
-				if (num2 == 10)
+				if (angelShown == 10)
 				{
 					break;
 				}
@@ -677,74 +677,74 @@ public class UiUpgrade : ItemBase
 	{
 		UiRolePanel.Self.NeedUpGradeIndex = 0;
 		UiRolePanel.Self.NeedAngelIndex = 0;
-		string text;
+		string savedIds;
 		if (PlayerPrefs.HasKey("UpGradeConfigIndex"))
 		{
-			text = PlayerPrefs.GetString("UpGradeConfigIndex");
+			savedIds = PlayerPrefs.GetString("UpGradeConfigIndex");
 		}
 		else
 		{
-			text = "-1#0";
+			savedIds = "-1#0";
 		}
-		string[] array = text.Split('#');
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
-		for (int i = 0; i < array.Length; i++)
+		string[] ids = savedIds.Split('#');
+		Dictionary<int, int> boughtIds = new Dictionary<int, int>();
+		for (int i = 0; i < ids.Length; i++)
 		{
-			if (!dictionary.ContainsKey(int.Parse(array[i])))
+			if (!boughtIds.ContainsKey(int.Parse(ids[i])))
 			{
-				dictionary.Add(int.Parse(array[i]), 0);
+				boughtIds.Add(int.Parse(ids[i]), 0);
 			}
 		}
-		int num = 0;
+		int shown = 0;
 		for (int j = 0; j < ConfigManager.UpGradeConfig.list.Count; j++)
 		{
-			if (!dictionary.ContainsKey(ConfigManager.UpGradeConfig.list[j].id))
+			if (!boughtIds.ContainsKey(ConfigManager.UpGradeConfig.list[j].id))
 			{
 				BigInt curLandBuildCoin = ConfigManager.GetCurLandBuildCoin();
-				BigInt num2 = new BigInt(ConfigManager.UpGradeConfig.list[j].coinnumber);
-				if (curLandBuildCoin >= num2 && ConfigManager.GetCurUseBuildConfigSwitch(ConfigManager.UpGradeConfig.list[j].build))
+				BigInt price = new BigInt(ConfigManager.UpGradeConfig.list[j].coinnumber);
+				if (curLandBuildCoin >= price && ConfigManager.GetCurUseBuildConfigSwitch(ConfigManager.UpGradeConfig.list[j].build))
 				{
 					UiRolePanel.Self.NeedUpGradeIndex++;
 				}
-				num++;
+				shown++;
 			}
-			if (num == 10)
+			if (shown == 10)
 			{
 				break;
 			}
 		}
-		string text2;
+		string savedAngelIds;
 		if (PlayerPrefs.HasKey("UpGradeAngelConfigIndex"))
 		{
-			text2 = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
+			savedAngelIds = PlayerPrefs.GetString("UpGradeAngelConfigIndex");
 		}
 		else
 		{
-			text2 = "-1#0";
+			savedAngelIds = "-1#0";
 		}
-		string[] array2 = text2.Split('#');
-		Dictionary<int, int> dictionary2 = new Dictionary<int, int>();
-		for (int k = 0; k < array2.Length; k++)
+		string[] angelIds = savedAngelIds.Split('#');
+		Dictionary<int, int> boughtAngelIds = new Dictionary<int, int>();
+		for (int k = 0; k < angelIds.Length; k++)
 		{
-			if (!dictionary2.ContainsKey(int.Parse(array2[k])))
+			if (!boughtAngelIds.ContainsKey(int.Parse(angelIds[k])))
 			{
-				dictionary2.Add(int.Parse(array2[k]), 0);
+				boughtAngelIds.Add(int.Parse(angelIds[k]), 0);
 			}
 		}
-		int num3 = 0;
+		int angelShown = 0;
 		for (int l = 0; l < ConfigManager.UpGradeAngelConfig.list.Count; l++)
 		{
-			if (!dictionary2.ContainsKey(ConfigManager.UpGradeAngelConfig.list[l].id))
+			if (!boughtAngelIds.ContainsKey(ConfigManager.UpGradeAngelConfig.list[l].id))
 			{
 				BigInt curLandAngle = ConfigManager.GetCurLandAngle();
-				BigInt num4 = new BigInt(ConfigManager.UpGradeAngelConfig.list[l].coinnumber);
-				if (curLandAngle >= num4 && ConfigManager.GetCurUseBuildConfigSwitch(ConfigManager.UpGradeAngelConfig.list[l].build))
+				BigInt price = new BigInt(ConfigManager.UpGradeAngelConfig.list[l].coinnumber);
+				if (curLandAngle >= price && ConfigManager.GetCurUseBuildConfigSwitch(ConfigManager.UpGradeAngelConfig.list[l].build))
 				{
 					UiRolePanel.Self.NeedAngelIndex++;
 				}
-				num3++;
+				angelShown++;
 			}
-			if (num3 == 10)
+			if (angelShown == 10)
 			{
 				break;
 			}
