@@ -519,7 +519,7 @@ public class UiUpgrade : ItemBase
 		{
 			// Destroy takes effect at the end of the frame, so the UIPanel is still present until
 			// then.
-			UnityEngine.Object.Destroy(CurList[0].Bt_CanBuy.GetComponent<UIPanel>());
+			Object.Destroy(CurList[0].Bt_CanBuy.GetComponent<UIPanel>());
 		}
 	}
 
