@@ -74,7 +74,7 @@ public class UiUpgrade : ItemBase
 					return;
 				}
 				UiRolePanel.Self.CurUpGradeIndex--;
-				ConfigManager.UpdateCurLandBuildCoin(new BigInt(Curconfig.coinnumber), addoruse: false);
+				ConfigManager.UpdateCurLandBuildCoin(new BigInt(Curconfig.coinnumber), false);
 				// Additiontype 9 adds costnumber to the land's UnlockingPrice, 5 adds it to
 				// Angelmod, and 3 adds it to the UnlockingPrice of the first building whose
 				// BuildId matches. Any other type only takes the payment and records the id.
@@ -131,7 +131,7 @@ public class UiUpgrade : ItemBase
 					return;
 				}
 				UiRolePanel.Self.CurAngelIndex--;
-				ConfigManager.UpdateAngle(new BigInt(Curconfig.coinnumber), addoruse: false);
+				ConfigManager.UpdateAngle(new BigInt(Curconfig.coinnumber), false);
 				if (Curconfig.additiontype == 9)
 				{
 					ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice + Curconfig.costnumber;
@@ -192,15 +192,15 @@ public class UiUpgrade : ItemBase
 					UiUpgrade.self.CurIndexlist.Add(item);
 					// Turning the object off and back on runs the widget's OnDisable and OnEnable
 					// again, which makes it redraw in its new state.
-					Bt_CanBuy.SetActive(value: false);
-					Bt_CanBuy.SetActive(value: true);
-					Bt_NotBuy.SetActive(value: false);
+					Bt_CanBuy.SetActive(false);
+					Bt_CanBuy.SetActive(true);
+					Bt_NotBuy.SetActive(false);
 				}
 				else
 				{
-					Bt_CanBuy.SetActive(value: false);
-					Bt_NotBuy.SetActive(value: false);
-					Bt_NotBuy.SetActive(value: true);
+					Bt_CanBuy.SetActive(false);
+					Bt_NotBuy.SetActive(false);
+					Bt_NotBuy.SetActive(true);
 				}
 			}
 			else
@@ -213,13 +213,13 @@ public class UiUpgrade : ItemBase
 				if (curLandAngle >= price && ConfigManager.GetCurUseBuildConfigSwitch(item.build))
 				{
 					UiUpgrade.self.CurIndexlist.Add(item);
-					Bt_CanBuy.SetActive(value: true);
-					Bt_NotBuy.SetActive(value: false);
+					Bt_CanBuy.SetActive(true);
+					Bt_NotBuy.SetActive(false);
 				}
 				else
 				{
-					Bt_CanBuy.SetActive(value: false);
-					Bt_NotBuy.SetActive(value: true);
+					Bt_CanBuy.SetActive(false);
+					Bt_NotBuy.SetActive(true);
 				}
 			}
 
@@ -238,9 +238,9 @@ public class UiUpgrade : ItemBase
 			yield return 1;
 			if (Bt_CanBuy.activeSelf)
 			{
-				Bt_CanBuy.SetActive(value: false);
+				Bt_CanBuy.SetActive(false);
 				yield return 1;
-				Bt_CanBuy.SetActive(value: true);
+				Bt_CanBuy.SetActive(true);
 			}
 		}
 	}
@@ -310,10 +310,10 @@ public class UiUpgrade : ItemBase
 		UIEventListener.Get(Bt_UnAngel).onClick += ClickAngel;
 		UIEventListener.Get(Bt_UnUpgrad).onClick += ClickUpGrade;
 		UIEventListener.Get(Bt_Close).onClick += ClickHide;
-		Bt_Angel.SetActive(value: false);
-		Bt_UnAngel.SetActive(value: true);
-		Bt_UnUpgrad.SetActive(value: false);
-		Bt_Upgrade.SetActive(value: true);
+		Bt_Angel.SetActive(false);
+		Bt_UnAngel.SetActive(true);
+		Bt_UnUpgrad.SetActive(false);
+		Bt_Upgrade.SetActive(true);
 		Father.transform.localScale = new Vector3(GameManager.Self.XBigCoefficient, GameManager.Self.YBigCoefficient, GameManager.Self.ZBigCoefficient);
 	}
 
@@ -349,7 +349,7 @@ public class UiUpgrade : ItemBase
 				if (curLandBuildCoin >= price)
 				{
 					UiRolePanel.Self.CurUpGradeIndex--;
-					ConfigManager.UpdateCurLandBuildCoin(new BigInt(CurIndexlist[i].coinnumber), addoruse: false);
+					ConfigManager.UpdateCurLandBuildCoin(new BigInt(CurIndexlist[i].coinnumber), false);
 					if (CurIndexlist[i].additiontype == 9)
 					{
 						ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice + CurIndexlist[i].costnumber;
@@ -396,7 +396,7 @@ public class UiUpgrade : ItemBase
 				if (curLandAngle >= price)
 				{
 					UiRolePanel.Self.CurAngelIndex--;
-					ConfigManager.UpdateAngle(new BigInt(CurIndexlist[i].coinnumber), addoruse: false);
+					ConfigManager.UpdateAngle(new BigInt(CurIndexlist[i].coinnumber), false);
 					if (CurIndexlist[i].additiontype == 9)
 					{
 						ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice + CurIndexlist[i].costnumber;
@@ -468,7 +468,7 @@ public class UiUpgrade : ItemBase
 		SoundHelper.Self.PlaySound("panelopen");
 		GameManager.Self.candrag = false;
 		base.Show();
-		bgblack.SetActive(value: true);
+		bgblack.SetActive(true);
 		// Starts at 0.1 scale and grows with an OutBack ease over 0.3s to the screen coefficients
 		// that the constructor also applies.
 		Father.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
@@ -509,8 +509,8 @@ public class UiUpgrade : ItemBase
 		{
 			CurList[0].Bt_CanBuy.GetComponent<UIPanel>().depth = depth;
 		}
-		CurList[0].Bt_CanBuy.gameObject.SetActive(value: false);
-		CurList[0].Bt_CanBuy.gameObject.SetActive(value: true);
+		CurList[0].Bt_CanBuy.gameObject.SetActive(false);
+		CurList[0].Bt_CanBuy.gameObject.SetActive(true);
 	}
 
 	public void DeleteOneBuyPanel()
@@ -526,19 +526,19 @@ public class UiUpgrade : ItemBase
 	private void ClickUpGrade(GameObject go)
 	{
 		Set(1);
-		Bt_Angel.SetActive(value: false);
-		Bt_UnAngel.SetActive(value: true);
-		Bt_UnUpgrad.SetActive(value: false);
-		Bt_Upgrade.SetActive(value: true);
+		Bt_Angel.SetActive(false);
+		Bt_UnAngel.SetActive(true);
+		Bt_UnUpgrad.SetActive(false);
+		Bt_Upgrade.SetActive(true);
 	}
 
 	private void ClickAngel(GameObject go)
 	{
 		Set(2);
-		Bt_Angel.SetActive(value: true);
-		Bt_UnAngel.SetActive(value: false);
-		Bt_UnUpgrad.SetActive(value: true);
-		Bt_Upgrade.SetActive(value: false);
+		Bt_Angel.SetActive(true);
+		Bt_UnAngel.SetActive(false);
+		Bt_UnUpgrad.SetActive(true);
+		Bt_Upgrade.SetActive(false);
 	}
 
 	/// <summary>
@@ -556,18 +556,18 @@ public class UiUpgrade : ItemBase
 		}
 		if (type == 1)
 		{
-			Bt_Angel.SetActive(value: false);
-			Bt_UnAngel.SetActive(value: true);
-			Bt_UnUpgrad.SetActive(value: false);
-			Bt_Upgrade.SetActive(value: true);
-			redAngel.SetActive(value: false);
+			Bt_Angel.SetActive(false);
+			Bt_UnAngel.SetActive(true);
+			Bt_UnUpgrad.SetActive(false);
+			Bt_Upgrade.SetActive(true);
+			redAngel.SetActive(false);
 			if (UiRolePanel.Self.CurAngelIndex < UiRolePanel.Self.NeedAngelIndex)
 			{
-				redAngel.SetActive(value: true);
+				redAngel.SetActive(true);
 			}
 			else
 			{
-				redAngel.SetActive(value: false);
+				redAngel.SetActive(false);
 			}
 			// Resets the counter that ClickBuy and ClickAuto decrement to the count of affordable
 			// items that SetUpgradeAndAngelNub last computed.
@@ -616,10 +616,10 @@ public class UiUpgrade : ItemBase
 		}
 		else
 		{
-			Bt_Angel.SetActive(value: true);
-			Bt_UnAngel.SetActive(value: false);
-			Bt_UnUpgrad.SetActive(value: true);
-			Bt_Upgrade.SetActive(value: false);
+			Bt_Angel.SetActive(true);
+			Bt_UnAngel.SetActive(false);
+			Bt_UnUpgrad.SetActive(true);
+			Bt_Upgrade.SetActive(false);
 			UiRolePanel.Self.CurAngelIndex = UiRolePanel.Self.NeedAngelIndex;
 			UiRolePanel.Self.CurUpGradeIndex = UiRolePanel.Self.NeedUpGradeIndex;
 			string savedAngelIds;
@@ -764,6 +764,6 @@ public class UiUpgrade : ItemBase
 		LbList[2].text = ConfigManager.ClinetLanguageConfig[86].describe;
 		LbList[3].text = ConfigManager.ClinetLanguageConfig[131].describe;
 		LbList[4].text = ConfigManager.ClinetLanguageConfig[132].describe;
-		scrollview.GetComponent<UIPanel>().Invalidate(alignToPixels: true);
+		scrollview.GetComponent<UIPanel>().Invalidate(true);
 	}
 }
