@@ -646,12 +646,12 @@ public class UiShop : ItemBase
                 string shengstr = string.Empty;
                 // Formats the remainder as H:MM:SS; hours are omitted when zero, e.g. 64800 gives
                 // "18:00:00" and 125 gives "02:05".
-                int shi = (int)(sheng / 3600);
+                int shi = sheng / 3600;
                 if (shi > 0)
                 {
                     shengstr = shengstr + shi + ":";
                 }
-                shi = (int)(sheng % 3600 / 60);
+                shi = sheng % 3600 / 60;
 
                 if (shi > 0)
                 {
@@ -666,7 +666,7 @@ public class UiShop : ItemBase
                     shengstr += "00" + ":";
                 }
 
-                shi = (int)(sheng % 60);
+                shi = sheng % 60;
 
                 if (shi.ToString().Length < 2)
                 {
