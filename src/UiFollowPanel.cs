@@ -313,7 +313,6 @@ public class UiFollowPanel : ItemBase
                 {
                     HasOne = true;
                     FollowList[i].SetUnLock(false);
-                    BuildConfig curbuild = land.list[j];
                     break;
                 }
             }
