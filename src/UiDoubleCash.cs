@@ -9,29 +9,29 @@ public class UiDoubleCash : ItemBase
 
     private static UiDoubleCash self;
 
-    private UnityEngine.GameObject Bt_Close;
+    private GameObject Bt_Close;
 
-    private UnityEngine.GameObject bgblack;
+    private GameObject bgblack;
 
     private NoneRoot noneroot;
 
     private UseRoot useroot;
 
-    private UnityEngine.GameObject TvIcon;
+    private GameObject TvIcon;
 
-    private UnityEngine.GameObject TvIcon2;
+    private GameObject TvIcon2;
 
     private List<UILabel> LbList = new List<UILabel>();
 
     public class NoneRoot : ItemBase
     {
-        private UnityEngine.GameObject Bt_Add;
+        private GameObject Bt_Add;
 
         private UILabel LbAdd;
 
         private UILabel LbTip;
 
-        public NoneRoot(UnityEngine.Transform ts)
+        public NoneRoot(Transform ts)
         {
             this.InitTrans(ts);
             this.Bt_Add = ts.Find("Button_green").gameObject;
@@ -69,7 +69,7 @@ public class UiDoubleCash : ItemBase
         /// Activates the boost through a rewarded ad. Both analytics events are sent before the
         /// load check, so taps are counted even when no ad is ready.
         /// </summary>
-        private void ClickAdd(UnityEngine.GameObject go)
+        private void ClickAdd(GameObject go)
         {
             GA_Ctrl.GA_EVENT(
                 "Videoloaded",
@@ -180,9 +180,9 @@ public class UiDoubleCash : ItemBase
 
         private UILabel LbTime;
 
-        private UnityEngine.GameObject Bt_Add;
+        private GameObject Bt_Add;
 
-        private UnityEngine.GameObject Bt_CostMoneyAdd;
+        private GameObject Bt_CostMoneyAdd;
 
         private UILabel LbCostNub;
 
@@ -194,7 +194,7 @@ public class UiDoubleCash : ItemBase
 
         private int curtime;
 
-        public UseRoot(UnityEngine.Transform ts)
+        public UseRoot(Transform ts)
         {
             this.InitTrans(ts);
             this.Slider = ts.Find("Slider").GetComponent<UISlider>();
@@ -284,7 +284,7 @@ public class UiDoubleCash : ItemBase
         /// at 500. Example: x3 costs 200, and x7 or higher costs 500. With no stored multiplier the
         /// default x2 costs 100.
         /// </summary>
-        private void ClickMoneyAdd(UnityEngine.GameObject go)
+        private void ClickMoneyAdd(GameObject go)
         {
             int num = 100;
             var num2 = 2;
@@ -486,7 +486,7 @@ public class UiDoubleCash : ItemBase
         /// Extends a running boost with a rewarded ad. It takes 1440000 off the buff's elapsed time
         /// and floors it at 0. This way the remaining time can never exceed the buff's total time.
         /// </summary>
-        private void ClickAdd(UnityEngine.GameObject go)
+        private void ClickAdd(GameObject go)
         {
             GA_Ctrl.GA_EVENT(
                 "Videoloaded",
@@ -589,7 +589,7 @@ public class UiDoubleCash : ItemBase
     /// Builds both views and hides them at once, so loading the pop-up through Self does not show
     /// it.
     /// </summary>
-    public UiDoubleCash(UnityEngine.Transform transform)
+    public UiDoubleCash(Transform transform)
     {
         InitTrans(transform);
         this.Bt_Close = transform.Find("Bt_Close").gameObject;
@@ -689,7 +689,7 @@ public class UiDoubleCash : ItemBase
             0.3f).SetEase(Ease.OutBack).OnComplete(delegate { });
     }
 
-    private void ClickHide(UnityEngine.GameObject go)
+    private void ClickHide(GameObject go)
     {
         this.AniHide();
     }
