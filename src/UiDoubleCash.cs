@@ -55,13 +55,13 @@ public class UiDoubleCash : ItemBase
             base.Show();
             // The multiplier is stored per land under "addCashBufNub_" plus the land index. A
             // missing key means x2.
-            int num = 2;
+            int multiplier = 2;
             if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
             {
-                num = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
+                multiplier = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
             }
 
-            this.LbAdd.text = string.Format(ConfigManager.ClinetLanguageConfig[71].describe, num);
+            this.LbAdd.text = string.Format(ConfigManager.ClinetLanguageConfig[71].describe, multiplier);
             this.LbTip.text = ConfigManager.ClinetLanguageConfig[70].describe;
         }
 
@@ -106,34 +106,34 @@ public class UiDoubleCash : ItemBase
                             // Preview amounts for the reward animation are based on the land's
                             // unlock price minus one, with a floor of 1. Example: unlock price 51,
                             // multiplier 3 gives 5000 before and 15000 after.
-                            BigInt bigInt;
+                            BigInt previewBase;
                             if (ConfigManager.CurUseConfig
                                              .LandList[ConfigManager.CurUseConfig.CurLandIndex].land.UnlockingPrice != 1)
                             {
-                                bigInt = new BigInt(
+                                previewBase = new BigInt(
                                     ConfigManager.CurUseConfig
                                                  .LandList[ConfigManager.CurUseConfig.CurLandIndex]
                                                  .land.UnlockingPrice - 1);
                             }
                             else
                             {
-                                bigInt = new BigInt(1);
+                                previewBase = new BigInt(1);
                             }
 
-                            var num = 2;
+                            int multiplier = 2;
                             if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
                             {
-                                num = PlayerPrefs.GetInt(
+                                multiplier = PlayerPrefs.GetInt(
                                     "addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                             }
 
-                            UiUpAni.Self.SetShow(bigInt * 100, bigInt * num * 100, 2);
-                            Debug.Log(num);
+                            UiUpAni.Self.SetShow(previewBase * 100, previewBase * multiplier * 100, 2);
+                            Debug.Log(multiplier);
                             // The new buff takes the stored multiplier, which defaults to 2. Its
                             // arguments are the same as in the other two places that create the
                             // cash buff.
                             ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist
-                                         .Add(new BufItem(1, 4320000, 3, 1, 0, num, 2880000));
+                                         .Add(new BufItem(1, 4320000, 3, 1, 0, multiplier, 2880000));
                             // Earnings must be recalculated before the view switches so the shown
                             // income already includes the boost.
                             GameManager.Self.UpdateAllBuildEarn();
@@ -233,42 +233,42 @@ public class UiDoubleCash : ItemBase
             if (Buffindex == 1)
             {
                 this.Slider.value = 1f - timer;
-                string text = string.Empty;
+                string timestr = string.Empty;
                 // lasttime arrives in units a hundred times smaller than a second. After this
                 // division it counts seconds. Example: 366000 becomes 3660, which shows as
                 // "1:01:00".
                 lasttime /= 100;
-                int num = lasttime / 3600;
+                int part = lasttime / 3600;
                 // Hours appear only when non-zero and are not zero-padded. Minutes and seconds are
                 // always two digits, so 125 seconds shows as "02:05".
-                if (num > 0)
+                if (part > 0)
                 {
-                    text = text + num + ":";
+                    timestr = timestr + part + ":";
                 }
 
-                num = lasttime % 3600 / 60;
-                if (num > 0)
+                part = lasttime % 3600 / 60;
+                if (part > 0)
                 {
-                    if (num.ToString().Length < 2)
+                    if (part.ToString().Length < 2)
                     {
-                        text += "0";
+                        timestr += "0";
                     }
 
-                    text = text + num + ":";
+                    timestr = timestr + part + ":";
                 }
                 else
                 {
-                    text += "00:";
+                    timestr += "00:";
                 }
 
-                num = lasttime % 60;
-                if (num.ToString().Length < 2)
+                part = lasttime % 60;
+                if (part.ToString().Length < 2)
                 {
-                    text += "0";
+                    timestr += "0";
                 }
 
-                text = text + num + string.Empty;
-                this.LbTime.text = text;
+                timestr = timestr + part + string.Empty;
+                this.LbTime.text = timestr;
                 // Once the buff has run its full time, the pop-up swaps back to the activation
                 // view. It does not close.
                 if (timer >= 1f)
@@ -286,52 +286,52 @@ public class UiDoubleCash : ItemBase
         /// </summary>
         private void ClickMoneyAdd(GameObject go)
         {
-            int num = 100;
-            var num2 = 2;
+            int price = 100;
+            int storedMultiplier = 2;
             if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
             {
-                num2 = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
+                storedMultiplier = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
             }
 
             // The price is computed from the stored multiplier, not from the live buff. The two
             // stay equal because every purchase writes the new value back to PlayerPrefs below.
-            num = (num2 - 1) * 100;
-            if (num > 500)
+            price = (storedMultiplier - 1) * 100;
+            if (price > 500)
             {
-                num = 500;
+                price = 500;
             }
 
-            if (ConfigManager.CurUseConfig.Diamond >= num)
+            if (ConfigManager.CurUseConfig.Diamond >= price)
             {
                 GA_Ctrl.GA_EVENT("UiDoubleCash", "Root1", "Button_buy");
-                var num3 = 0;
+                int buffMultiplier = 0;
                 foreach (var bufItem in ConfigManager.CurUseConfig
                                                      .LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist)
                 {
                     if (bufItem.BufIndex == 1)
                     {
-                        num3 = bufItem.BufUpClinet;
+                        buffMultiplier = bufItem.BufUpClinet;
                         break;
                     }
                 }
 
                 // The multiplier only rises while below 100. At 100 or more, no diamonds are taken
                 // and a tip is shown instead.
-                if (num3 < 100)
+                if (buffMultiplier < 100)
                 {
                     // Diamonds are deducted before the multiplier changes. The label then shows
                     // the next step's price, which is one step of 100 higher, capped at 500.
-                    ConfigManager.UpdateDiamond(num, false);
-                    if (num < 500)
+                    ConfigManager.UpdateDiamond(price, false);
+                    if (price < 500)
                     {
-                        this.LbCostNub.text = (num + 100).ToString();
+                        this.LbCostNub.text = (price + 100).ToString();
                     }
                     else
                     {
                         this.LbCostNub.text = "500";
                     }
 
-                    var flag = false;
+                    bool found = false;
                     for (var i = 0;
                          i < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist
                                           .Count;
@@ -340,7 +340,7 @@ public class UiDoubleCash : ItemBase
                         if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i]
                                          .BufIndex == 1)
                         {
-                            flag = true;
+                            found = true;
                             ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
                                          .Buflist[i].BufUpClinet = ConfigManager.CurUseConfig
                                                                                 .LandList[
@@ -384,22 +384,22 @@ public class UiDoubleCash : ItemBase
                     // If the boost expired between opening the pop-up and paying, a fresh boost is
                     // created at the stored multiplier. In that case the multiplier is not raised,
                     // and neither is the price.
-                    if (!flag)
+                    if (!found)
                     {
-                        this.LbCostNub.text = num.ToString();
-                        var num4 = 2;
+                        this.LbCostNub.text = price.ToString();
+                        int freshMultiplier = 2;
                         if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
                         {
-                            num4 = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
+                            freshMultiplier = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                         }
 
                         ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist
-                                     .Add(new BufItem(1, 4320000, 3, 1, 0, num4, 2880000));
-                        this.LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, num4);
-                        this.LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, num4);
-                        UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + num4.ToString();
-                        UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + num4.ToString();
-                        TbLbAddNub.text = "X" + num4.ToString();
+                                     .Add(new BufItem(1, 4320000, 3, 1, 0, freshMultiplier, 2880000));
+                        this.LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, freshMultiplier);
+                        this.LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, freshMultiplier);
+                        UiRolePanel.Self.LbAdvBtNubLb1.text = "x" + freshMultiplier.ToString();
+                        UiRolePanel.Self.LbAdvBtNubLb2.text = "x" + freshMultiplier.ToString();
+                        TbLbAddNub.text = "X" + freshMultiplier.ToString();
                     }
 
                     // Building earnings are cached, so they must be recalculated after any
@@ -434,51 +434,51 @@ public class UiDoubleCash : ItemBase
                 }
             }
 
-            var num = 100;
-            var flag = false;
-            foreach (var bufItem2 in ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
+            int price = 100;
+            bool found = false;
+            foreach (var bufItem in ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
                                                   .Buflist)
             {
-                if (bufItem2.BufIndex == 1)
+                if (bufItem.BufIndex == 1)
                 {
-                    flag = true;
-                    Debug.Log(bufItem2.BufUpClinet);
-                    num = (bufItem2.BufUpClinet - 1) * 100;
-                    this.TbLbAddNub.text = "X" + bufItem2.BufUpClinet;
+                    found = true;
+                    Debug.Log(bufItem.BufUpClinet);
+                    price = (bufItem.BufUpClinet - 1) * 100;
+                    this.TbLbAddNub.text = "X" + bufItem.BufUpClinet;
                     this.LbMainAddNub.text = string.Format(
                         ConfigManager.ClinetLanguageConfig[50].describe,
-                        bufItem2.BufUpClinet);
+                        bufItem.BufUpClinet);
                     this.LbAddCurNub.text = string.Format(
                         ConfigManager.ClinetLanguageConfig[51].describe,
-                        bufItem2.BufUpClinet);
+                        bufItem.BufUpClinet);
                     break;
                 }
             }
 
-            Debug.Log(flag);
+            Debug.Log(found);
             // With no live buff, the stored multiplier, or x2 by default, drives the labels. The
             // price is capped at 500 here too.
-            if (!flag)
+            if (!found)
             {
-                var num2 = 2;
+                int multiplier = 2;
                 if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
                 {
-                    num2 = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
+                    multiplier = PlayerPrefs.GetInt("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                 }
 
-                this.LbCostNub.text = Math.Min((num2 - 1) * 100, 500).ToString();
-                this.LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, num2);
-                this.LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, num2);
-                this.TbLbAddNub.text = "X" + num2.ToString();
+                this.LbCostNub.text = Math.Min((multiplier - 1) * 100, 500).ToString();
+                this.LbMainAddNub.text = string.Format(ConfigManager.ClinetLanguageConfig[50].describe, multiplier);
+                this.LbAddCurNub.text = string.Format(ConfigManager.ClinetLanguageConfig[51].describe, multiplier);
+                this.TbLbAddNub.text = "X" + multiplier.ToString();
             }
             else
             {
-                if (num > 500)
+                if (price > 500)
                 {
-                    num = 500;
+                    price = 500;
                 }
 
-                this.LbCostNub.text = num.ToString();
+                this.LbCostNub.text = price.ToString();
             }
         }
 
@@ -514,7 +514,7 @@ public class UiDoubleCash : ItemBase
                             {
                                 true
                             });
-                            var flag = false;
+                            bool found = false;
                             for (var i = 0;
                                  i < ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
                                                   .Buflist.Count;
@@ -523,7 +523,7 @@ public class UiDoubleCash : ItemBase
                                 if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex]
                                                  .land.Buflist[i].BufIndex == 1)
                                 {
-                                    flag = true;
+                                    found = true;
                                     ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
                                                  .Buflist[i].HaveRunTime = ConfigManager.CurUseConfig
                                                                                         .LandList[
@@ -545,17 +545,17 @@ public class UiDoubleCash : ItemBase
 
                             // If the buff ended while the ad played, watching it starts a fresh
                             // boost instead.
-                            if (!flag)
+                            if (!found)
                             {
-                                var num = 2;
+                                int multiplier = 2;
                                 if (PlayerPrefs.HasKey("addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex))
                                 {
-                                    num = PlayerPrefs.GetInt(
+                                    multiplier = PlayerPrefs.GetInt(
                                         "addCashBufNub_" + ConfigManager.CurUseConfig.CurLandIndex);
                                 }
 
                                 ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land
-                                             .Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, num, 2880000));
+                                             .Buflist.Add(new BufItem(1, 4320000, 3, 1, 0, multiplier, 2880000));
                                 GameManager.Self.UpdateAllBuildEarn();
                                 GA_Ctrl.GA_EVENT("UiDoubleCash", "Root0", "Button_green");
                             }
@@ -700,7 +700,7 @@ public class UiDoubleCash : ItemBase
     /// </summary>
     public void SetShow()
     {
-        var boolean = false;
+        bool hasCashBuff = false;
         this.LbList[0].text = ConfigManager.ClinetLanguageConfig[78].describe;
         this.LbList[1].text = ConfigManager.ClinetLanguageConfig[70].describe;
         this.LbList[2].text = ConfigManager.ClinetLanguageConfig[137].describe;
@@ -726,12 +726,12 @@ public class UiDoubleCash : ItemBase
             if (ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Buflist[i].BufIndex
                 == 1)
             {
-                boolean = true;
+                hasCashBuff = true;
                 break;
             }
         }
 
-        if (boolean)
+        if (hasCashBuff)
         {
             this.noneroot.Hide();
             this.useroot.Show();
