@@ -264,32 +264,32 @@ public class UiSpeedup : ItemBase {
                 string timestr = "";
                 // lasttime is divided by 100 to get seconds, e.g. 372500 -> 3725 -> "1:02:05".
                 lasttime = lasttime / 100;
-                int hour = lasttime / 3600;
-                if (hour > 0)
+                int part = lasttime / 3600;
+                if (part > 0)
                 {
                     // Hours appear only when nonzero and are not zero-padded; minutes and seconds
                     // are always two digits.
-                    timestr = timestr + hour + ":";
+                    timestr = timestr + part + ":";
                 }
-                hour = (lasttime % 3600) / 60;
-                if (hour > 0)
+                part = (lasttime % 3600) / 60;
+                if (part > 0)
                 {
-                    if (hour.ToString().Length < 2)
+                    if (part.ToString().Length < 2)
                     {
                         timestr = timestr + "0";
                     }
-                    timestr = timestr + hour + ":";
+                    timestr = timestr + part + ":";
                 }
                 else
                 {
                     timestr = timestr + "00:";
                 }
-                hour = lasttime % 60;
-                if (hour.ToString().Length < 2)
+                part = lasttime % 60;
+                if (part.ToString().Length < 2)
                 {
                     timestr = timestr + "0";
                 }
-                timestr = timestr + hour + "";
+                timestr = timestr + part + "";
 
                 LbTime.text = timestr;
 
