@@ -193,30 +193,30 @@ public class UiOffline : ItemBase
         // Formats seconds as H:MM:SS, dropping the hours part when it is zero. 3725 gives
         // "1:02:05"; 65 gives "01:05"; 0 gives "00:00".
         string timeval = string.Empty;
-        int tmp = lasttime / 3600;
-        if (tmp > 0)
+        int part = lasttime / 3600;
+        if (part > 0)
         {
-            timeval += tmp+":";
+            timeval += part+":";
         }
-        tmp = (lasttime % 3600) / 60;
-        if (tmp > 0)
+        part = (lasttime % 3600) / 60;
+        if (part > 0)
         {
-            if (tmp.ToString().Length < 2)
+            if (part.ToString().Length < 2)
             {
                 timeval += "0";
             }
-            timeval += tmp + ":";
+            timeval += part + ":";
         }
         else
         {
             timeval += "00:";
         }
-        tmp = lasttime % 60;
-        if (tmp.ToString().Length < 2)
+        part = lasttime % 60;
+        if (part.ToString().Length < 2)
         {
             timeval += "0";
         }
-        timeval += tmp+"";
+        timeval += part+"";
         LbTime.text = timeval;
         LbTime.gameObject.SetActive(false);
         LbTime.gameObject.SetActive(true);
