@@ -27,7 +27,7 @@ public class UiRule : ItemBase
 
     public bool isplaying;
 
-    private DG.Tweening.Tween tween;
+    private Tween tween;
 
     private UILabel LbHead;
 
@@ -71,9 +71,9 @@ public class UiRule : ItemBase
         LbHead = transform.Find("Head").GetComponent<UILabel>();
         // The prize button pulses forever from construction on; it is only shown or hidden, never
         // stopped.
-        Bt_GetPrize.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.2f).SetLoops(-1, DG.Tweening.LoopType.Yoyo).SetEase(DG.Tweening.Ease.OutQuad);
-        tween = Guang.transform.DORotate(new Vector3(0, 0, 360), 4, DG.Tweening.RotateMode.FastBeyond360)
-            .SetLoops(-1, DG.Tweening.LoopType.Restart).SetEase(DG.Tweening.Ease.Linear);
+        Bt_GetPrize.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.2f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.OutQuad);
+        tween = Guang.transform.DORotate(new Vector3(0, 0, 360), 4, RotateMode.FastBeyond360)
+            .SetLoops(-1, LoopType.Restart).SetEase(Ease.Linear);
         // The glow rotation is built once and paused, then played or paused by SetGetPrizeShow as
         // the bonus becomes ready or not.
         tween.Pause();
@@ -150,7 +150,7 @@ public class UiRule : ItemBase
             {
                 GA_Ctrl.GA_EVENT("Uitask", "Bt_Get",true);
                 SpBingo.transform.localScale = new Vector3(5, 5, 5);
-                SpBingo.transform.DOScale(Vector3.one, 0.5f).SetEase(DG.Tweening.Ease.InOutBack);
+                SpBingo.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.InOutBack);
 
                 Bt_IsBuy.SetActive(true);
                 Bt_CanBuy.SetActive(false);
@@ -172,7 +172,7 @@ public class UiRule : ItemBase
             {
                 GA_Ctrl.GA_EVENT("Uitask", "Bt_Get",true);
                 SpBingo.transform.localScale = new Vector3(5, 5, 5);
-                SpBingo.transform.DOScale(Vector3.one, 0.5f).SetEase(DG.Tweening.Ease.InOutBack);
+                SpBingo.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.InOutBack);
 
                 Bt_IsBuy.SetActive(true);
                 Bt_CanBuy.SetActive(false);
@@ -484,10 +484,10 @@ public class UiRule : ItemBase
         bgblack.SetActive(false);
         // Close animation: a brief overshoot to 0.1 above the normal scale, then a shrink to 0.01,
         // and only then Hide, so the sound and drag unlock wait for the animation.
-        Father.transform.DOScale(new Vector3(GameManager.Self.XBigCoefficient + 0.1f, GameManager.Self.YBigCoefficient + 0.1f, GameManager.Self.ZBigCoefficient + 0.1f), 0.05f).SetEase(DG.Tweening.Ease.Linear)
+        Father.transform.DOScale(new Vector3(GameManager.Self.XBigCoefficient + 0.1f, GameManager.Self.YBigCoefficient + 0.1f, GameManager.Self.ZBigCoefficient + 0.1f), 0.05f).SetEase(Ease.Linear)
         .OnComplete(() =>
         {
-            Father.transform.DOScale(new Vector3(0.01f, 0.01f, 0.01f), 0.15f).SetEase(DG.Tweening.Ease.Linear)
+            Father.transform.DOScale(new Vector3(0.01f, 0.01f, 0.01f), 0.15f).SetEase(Ease.Linear)
             .OnComplete(() =>
                 {
                     Hide();
@@ -503,7 +503,7 @@ public class UiRule : ItemBase
         bgblack.SetActive(true);
         // Opens from 0.1 scale with an OutBack ease up to the screen scale coefficients.
         Father.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-        Father.transform.DOScale(new Vector3(GameManager.Self.XBigCoefficient, GameManager.Self.YBigCoefficient, GameManager.Self.ZBigCoefficient), 0.3f).SetEase(DG.Tweening.Ease.OutBack)
+        Father.transform.DOScale(new Vector3(GameManager.Self.XBigCoefficient, GameManager.Self.YBigCoefficient, GameManager.Self.ZBigCoefficient), 0.3f).SetEase(Ease.OutBack)
         .OnComplete(() =>
         {
 
