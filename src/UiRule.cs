@@ -160,8 +160,7 @@ public class UiRule : ItemBase
                 PlayerPrefs.SetInt("smallrulekey" + CurItem.id, 0);
 
                 ConfigManager.UpdateDiamond(CurItem.number, true);
-                BigInt math = new BigInt(CurItem.number);
-                UiCoinParAni.Self.SetShow(go.transform.position, UiRolePanel.Self.moveroot[3].position, math, 2);
+                UiCoinParAni.Self.SetShow(go.transform.position, UiRolePanel.Self.moveroot[3].position, new BigInt(CurItem.number), 2);
                 // The shared count is bumped here instead of re-running SetRule, so the prize bar
                 // updates without recounting all tasks.
                 UiRule.Self.getprizecount += 1;
@@ -244,8 +243,7 @@ public class UiRule : ItemBase
         // With no key saved for this land, the land starts at rule index 0.
         if (PlayerPrefs.HasKey("RuleIndex" + _mainlandid))
         {
-            int index = PlayerPrefs.GetInt("RuleIndex" + _mainlandid);
-            ruleIndex = index;
+            ruleIndex = PlayerPrefs.GetInt("RuleIndex" + _mainlandid);
         }
         for (int i = 0; i < list.Count; i++)
         {
@@ -320,8 +318,7 @@ public class UiRule : ItemBase
         int ruleIndex = 0;
         if (PlayerPrefs.HasKey("RuleIndex" + _mainlandid))
         {
-            int index = PlayerPrefs.GetInt("RuleIndex" + _mainlandid);
-            ruleIndex = index;
+            ruleIndex = PlayerPrefs.GetInt("RuleIndex" + _mainlandid);
         }
         List<RuleItem> taskitemlist = new List<RuleItem>();
         for (int i = 0; i < list.Count; i++)
@@ -380,9 +377,9 @@ public class UiRule : ItemBase
                 string[] lrstr = new string[config1.Length];
                 for (int i = 0; i < config1.Length; i++)
                 {
-                    string[] bb = config1[i].Split('#');
-                    numstr[i] = bb[0];
-                    lrstr[i] = bb[1];
+                    string[] pair = config1[i].Split('#');
+                    numstr[i] = pair[0];
+                    lrstr[i] = pair[1];
                 }
                 int count = 0;
                 for (int i = 0; i < config1.Length; i++)
