@@ -191,18 +191,18 @@ public class UiActiveRule : ItemBase
 			// lasttime arrives in hundredths of a second. For example 366100 becomes 3661 s and
 			// shows as 1:01:01.
 			lasttime = lasttime / 100;
-			int houast = lasttime / 3600;
+			int hour = lasttime / 3600;
 			// Hours are left off when zero and are not zero-padded, so the text is either m:ss or
 			// h:mm:ss.
-			if (houast > 0) {
-				timestr = timestr + houast + ":";
+			if (hour > 0) {
+				timestr = timestr + hour + ":";
 			}
-			int minaust = (lasttime % 3600) / 60;
-			if (minaust > 0) {
-				if (minaust.ToString ().Length < 2) {
-					timestr = timestr + "0" + minaust + ":";
+			int minute = (lasttime % 3600) / 60;
+			if (minute > 0) {
+				if (minute.ToString ().Length < 2) {
+					timestr = timestr + "0" + minute + ":";
 				} else {
-					timestr = timestr + minaust + ":";
+					timestr = timestr + minute + ":";
 				}
 			} else {
 				timestr = timestr + "00" + ":";
