@@ -118,7 +118,7 @@ public class UiCoinParAni : ItemBase
 
                 AniList[i].transform.position = beginpos;
                 GameObject obj = AniList[i];
-                float RandomToX = UnityEngine.Random.Range(-0.1f, 0.1f);
+                float RandomToX = Random.Range(-0.1f, 0.1f);
                 // The midpoint gets a random x offset within 0.1 so the CatmullRom paths bend a
                 // little differently from one another.
                 Vector3 middlePos = new Vector3(RandomToX + (beginpos.x + endpos.x) / 2, (endpos.y + beginpos.y) / 2, 0);
@@ -134,15 +134,15 @@ public class UiCoinParAni : ItemBase
             {
                 // New pool items are picked at random as a coin or a money icon, so the mix is
                 // fixed once the pool is full.
-                int Number = UnityEngine.Random.Range(0,2);
+                int Number = Random.Range(0,2);
                 GameObject obj;
                 if(Number == 0)
                 {
-                    obj = UnityEngine.Object.Instantiate(CloneCoin);
+                    obj = Object.Instantiate(CloneCoin);
                 }
                 else
                 {
-                    obj = UnityEngine.Object.Instantiate(CloneMoney);
+                    obj = Object.Instantiate(CloneMoney);
                 }
                  
                 // The localScale is reset after reparenting so that clones take the overlay's
@@ -155,7 +155,7 @@ public class UiCoinParAni : ItemBase
 
                 AniList[i].transform.position = beginpos;
 
-                float RandomToX = UnityEngine.Random.Range(-0.1f, 0.1f);
+                float RandomToX = Random.Range(-0.1f, 0.1f);
                 Vector3 middlePos = new Vector3(RandomToX + (beginpos.x + endpos.x) / 2, (endpos.y + beginpos.y) / 2, 0);
                 Vector3[] paths = new Vector3[3] { beginpos, middlePos, endpos };
                 AniList[i].transform.DOPath(paths, 0.5f, PathType.CatmullRom).OnComplete(delegate ()
@@ -216,7 +216,7 @@ public class UiCoinParAni : ItemBase
 
                 dimalist[i].transform.position = beginpos;
                 GameObject obj = dimalist[i];
-                float RandomToX = UnityEngine.Random.Range(-0.1f, 0.1f);
+                float RandomToX = Random.Range(-0.1f, 0.1f);
                 Vector3 middlePos = new Vector3(RandomToX + (beginpos.x + endpos.x) / 2, (endpos.y + beginpos.y) / 2, 0);
                 Vector3[] paths = new Vector3[3] { beginpos, middlePos, endpos };
                 dimalist[i].transform.DOPath(paths, 0.5f, PathType.CatmullRom).OnComplete(delegate ()
@@ -229,7 +229,7 @@ public class UiCoinParAni : ItemBase
             else
             {
                 GameObject obj;
-                    obj = UnityEngine.Object.Instantiate(CloneDim);
+                    obj = Object.Instantiate(CloneDim);
 
                 obj.transform.parent = Father.transform;
                 obj.transform.localScale = Vector3.one;
@@ -239,7 +239,7 @@ public class UiCoinParAni : ItemBase
 
                 dimalist[i].transform.position = beginpos;
 
-                float RandomToX = UnityEngine.Random.Range(-0.1f, 0.1f);
+                float RandomToX = Random.Range(-0.1f, 0.1f);
                 Vector3 middlePos = new Vector3(RandomToX + (beginpos.x + endpos.x) / 2, (endpos.y + beginpos.y) / 2, 0);
                 Vector3[] paths = new Vector3[3] { beginpos, middlePos, endpos };
                 dimalist[i].transform.DOPath(paths, 0.5f, PathType.CatmullRom).OnComplete(delegate ()
@@ -294,7 +294,7 @@ public class UiCoinParAni : ItemBase
 
                 CoinList[i].transform.position = beginpos;
                 GameObject obj = CoinList[i];
-                float RandomToX = UnityEngine.Random.Range(-0.1f, 0.1f);
+                float RandomToX = Random.Range(-0.1f, 0.1f);
                 Vector3 middlePos = new Vector3(RandomToX + (beginpos.x + endpos.x) / 2, (endpos.y + beginpos.y) / 2, 0);
                 Vector3[] paths = new Vector3[3] { beginpos, middlePos, endpos };
                 CoinList[i].transform.DOPath(paths, 0.5f, PathType.CatmullRom).OnComplete(delegate ()
@@ -309,7 +309,7 @@ public class UiCoinParAni : ItemBase
                 GameObject obj;
                 // This pool is filled only with money clones, kept apart from the mixed coin/money
                 // pool of type 1.
-                obj = UnityEngine.Object.Instantiate(CloneMoney);
+                obj = Object.Instantiate(CloneMoney);
 
                 obj.transform.parent = Father.transform;
                 obj.transform.localScale = Vector3.one;
@@ -319,7 +319,7 @@ public class UiCoinParAni : ItemBase
 
                 CoinList[i].transform.position = beginpos;
 
-                float RandomToX = UnityEngine.Random.Range(-0.1f, 0.1f);
+                float RandomToX = Random.Range(-0.1f, 0.1f);
                 Vector3 middlePos = new Vector3(RandomToX + (beginpos.x + endpos.x) / 2, (endpos.y + beginpos.y) / 2, 0);
                 Vector3[] paths = new Vector3[3] { beginpos, middlePos, endpos };
                 CoinList[i].transform.DOPath(paths, 0.5f, PathType.CatmullRom).OnComplete(delegate ()
