@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using DG.Tweening;
 
 /// <summary>
@@ -21,7 +22,7 @@ public class UiUpAni : ItemBase
     ParticleSystem par2;
     Transform LbRoot;
     Coroutine ani;
-    System.Collections.Generic.List<UILabel> LbList = new System.Collections.Generic.List<UILabel>();
+    List<UILabel> LbList = new List<UILabel>();
     private UiUpAni() { }
     public UiUpAni(Transform transform)
     {
