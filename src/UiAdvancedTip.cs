@@ -24,7 +24,7 @@ public class UiAdvancedTip : ItemBase {
     //隐藏
     private GameObject Bt_Hide;
     //按钮 委托
-    private System.Action A, B;
+    private Action A, B;
     //灰色遮罩
     private GameObject bgblack;
     /// <summary>
@@ -144,7 +144,7 @@ public class UiAdvancedTip : ItemBase {
     /// <param name="BtTwoClickAc"></param>
     /// <param name="isstate"></param>
     /// <param name="head"></param>
-    public void SetShow(string val, string BtVal1, string BtVal2, System.Action BtoneClickAc = null, System.Action BtTwoClickAc = null, bool isstate = false, string head = "") {
+    public void SetShow(string val, string BtVal1, string BtVal2, Action BtoneClickAc = null, Action BtTwoClickAc = null, bool isstate = false, string head = "") {
         //清空
         A = null;
         // Callbacks are cleared so that a handler left from an earlier tip can never fire.
