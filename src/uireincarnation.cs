@@ -170,7 +170,6 @@ public class UiReincarnation : ItemBase
         // Coins, AngelcoinNub and Angelmod all come from the current land's entries, indexed by
         // CurLandIndex.
         string Coins = ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.AngelCoin;
-        int mod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
         string AngelcoinNub = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
         int Angelmod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
         LbText[0].text = ConfigManager.ChangeUnit(new BigInt(AngelcoinNub));

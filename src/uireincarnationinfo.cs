@@ -206,7 +206,6 @@ public class UiReincarnationInfo : ItemBase
         Lblist[4].text = ConfigManager.ClinetLanguageConfig[123].describe.Replace("-", "\n");
         Lblist[5].text = ConfigManager.ClinetLanguageConfig[124].describe;
         string Coins = ConfigManager.CurUseConfig.LandCoinList[ConfigManager.CurUseConfig.CurLandIndex].Landmoney.AngelCoin;
-        int mod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
         string AngelcoinNub = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.AngelcoinNub;
         int Angelmod = ConfigManager.CurUseConfig.LandList[ConfigManager.CurUseConfig.CurLandIndex].land.Angelmod;
         NubList[0].text = "X"+(new BigInt(AngelcoinNub) * new BigInt(Angelmod) / 100 + 100).GetUnitText();
